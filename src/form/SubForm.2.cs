@@ -1,14 +1,12 @@
 using System;
 using System.Linq;
 using game;
-using kairo.common.cfg;
-using kairo.unity.form;
-using kairo.unity.ui;
-using kairo.unity.util;
+using bririlin.common.cfg;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using bririlin.unity.util;
 using form;
 using surface;
-using kfw;
-using kairo.common.value;
 
 namespace form
 {
@@ -61,7 +59,7 @@ namespace form
                     if (type_ == TYPE_NO_MYMENU && result_ == 0)
                     {
                         // サイトを開く
-                        kairo.unity.ui.Canvas.OpenBrowser(main.AppData.SITE_URL);
+                        bririlin.unity.ui.Canvas.OpenBrowser(main.AppData.SITE_URL);
                     }
                 }
                 else if (apdat_.IsPushSoftLabel(3))
@@ -277,7 +275,7 @@ namespace form
                     {
                         // ランキング
                         RemoveAllMenuForms();
-                        return formMan_.Push(new RankForm());
+                        return formMan_.Push(new system.form.RankingForm());
                     }
                     else if (type == 8)
                     {

@@ -1,21 +1,15 @@
 using main;
 using game;
-using kairo.unity.ui;
-using kairo.unity.type;
-using kairo.unity.util;
-using kairo.common.cfg;
+using bririlin.unity.ui;
+using bririlin.unity.type;
+using bririlin.unity.util;
+using bririlin.common.cfg;
 using java.lang;
 
 namespace form
 {
-public class SubForm : MyFormBase
+public partial class SubForm : MyFormBase
 {
-	AppData apdat_;
-
-	Canvas canvas_;
-
-	FormManager formMan_;
-
 	private string[] tmp_texts;
 
     public int type_;
@@ -783,6 +777,47 @@ public class SubForm : MyFormBase
 		// step of 16 and lineSpace 6, that is (106 / 16 + 5) / 6 = (6 + 5) / 6 = 1 page.
 		form.pagesNum_ = ((form.textLay_.GetHeight() + 6) / form.textLay_.GetLineStep() + (lineSpace - 1)) / lineSpace;
 		return form;
+	}
+
+	public int[] FrameMenu()
+	{
+		throw new System.NotImplementedException();
+	}
+	public void RemoveAllMenuForms()
+	{
+		throw new System.NotImplementedException();
+	}
+	public void textLay_SetPos(int p0, int p1)
+	{
+		throw new System.NotImplementedException();
+	}
+	public void BuyItem(Country p0, int p1, int p2)
+	{
+		throw new System.NotImplementedException();
+	}
+	public void SetEvent(int p0)
+	{
+		throw new System.NotImplementedException();
+	}
+	public int GetTransportMaterialNum(int p0)
+	{
+		throw new System.NotImplementedException();
+	}
+	public void ChangeCommoditySlot(int p0, int p1)
+	{
+		throw new System.NotImplementedException();
+	}
+	public void UpdateCommodityList()
+	{
+		throw new System.NotImplementedException();
+	}
+	public void HideNewIcon(int p0)
+	{
+		throw new System.NotImplementedException();
+	}
+	public int GetEnterprise(int p0)
+	{
+		throw new System.NotImplementedException();
 	}
 }
 

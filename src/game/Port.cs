@@ -1,0 +1,40 @@
+using System;
+using System.Collections;
+using System.Threading;
+using java.io;
+using java.lang;
+using java.util;
+using bririlin.common.cfg;
+using bririlin.unity.form;
+using bririlin.unity.io;
+using bririlin.unity.surface;
+using bririlin.unity.system;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using game;
+using main;
+using form;
+using surface;
+
+namespace game
+{
+	public class Port
+	{
+		public Port()
+		{
+		}
+		public Vector workers_;
+		public void Init(JarInflater p0)
+		{
+			throw new NotImplementedException();
+		}
+		public bool IsExistChip(int p0)
+		{
+			throw new NotImplementedException();
+		}
+		public Vector GetLaboratories()
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

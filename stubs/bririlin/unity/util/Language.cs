@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+using System.Threading;
+using java.io;
+using java.lang;
+using java.util;
+using bririlin.common.cfg;
+using bririlin.unity.form;
+using bririlin.unity.io;
+using bririlin.unity.surface;
+using bririlin.unity.system;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using game;
+using main;
+using form;
+using surface;
+
+namespace bririlin.unity.util
+{
+	public static class Language
+	{
+		public static string LT(string p0, object p1)
+		{
+			throw new NotImplementedException();
+		}
+		public static string GetLanguageCode()
+		{
+			throw new NotImplementedException();
+		}
+		public static bool Japanese()
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

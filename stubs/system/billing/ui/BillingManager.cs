@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+using System.Threading;
+using java.io;
+using java.lang;
+using java.util;
+using bririlin.common.cfg;
+using bririlin.unity.form;
+using bririlin.unity.io;
+using bririlin.unity.surface;
+using bririlin.unity.system;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using game;
+using main;
+using form;
+using surface;
+
+namespace system.billing.ui
+{
+	public class BillingManager
+	{
+		public static BillingManager GetInstance()
+		{
+			throw new NotImplementedException();
+		}
+		public bool CallRestoreFlow(out string p0)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

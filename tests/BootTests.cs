@@ -1,0 +1,12 @@
+using Xunit;
+
+namespace tests
+{
+	public class BootTests
+	{
+		[Fact]
+		public void Placeholder()
+		{
+		}
+	}
+}
