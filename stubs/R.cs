@@ -9,14 +9,15 @@ namespace R
 		{
 			public static class Ranking
 			{
+				// {index, image, sx, sy, width, height, x offset, y offset}
 				public static int[] GetSprite(int frame, int index)
 				{
-					throw new System.NotImplementedException();
+					return new int[] { index, 0, 0, 0, 200, 80, 0, 0 };
 				}
 
 				public static void Draw(Graphics g, int x, int y)
 				{
-					throw new System.NotImplementedException();
+					g.DrawString("排行榜", x, y);
 				}
 			}
 		}

@@ -1,60 +1,78 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
 using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
 using main;
-using form;
 using surface;
 
 namespace form
 {
-	public class MyFormBase : bririlin.unity.form.FormBase
+	/// <summary>
+	/// The base of the game's forms: the shared objects, the soft labels and the texts.
+	/// </summary>
+	public class MyFormBase : FormBase
 	{
-		public MyFormBase(int p0) : base(p0)
-		{
-		}
 		public AppData apdat_;
 		public Canvas canvas_;
 		public FormManager formMan_;
 		public GameView view_;
 		public int result_;
-		public void SetSoftLabel(string p0, string p1, string p2, string p3)
+		public string[] softLabel_ = new string[4];
+		public int frameRate_;
+
+		public MyFormBase(int id) : base(id)
 		{
-			throw new NotImplementedException();
+			apdat_ = AppData.GetInstance();
+			canvas_ = Canvas.GetInstance();
+			formMan_ = FormManager.GetInstance();
+			view_ = GameView.GetInstance();
 		}
-		public static string LT(string p0)
+
+		public void SetSoftLabel(string left, string right, string left2, string right2)
 		{
-			throw new NotImplementedException();
+			softLabel_ = new string[] { left, right, left2, right2 };
 		}
-		public static string LT(string p0, string p1)
+
+		// The bottom line of the screen: the labels of the soft keys.
+		public void DrawSoftLabel(Graphics g)
 		{
-			throw new NotImplementedException();
+			if (!string.IsNullOrEmpty(softLabel_[0]))
+			{
+				g.DrawString("[" + softLabel_[0] + "]", 2, view_.GetGameHeight() - 14);
+			}
+			if (!string.IsNullOrEmpty(softLabel_[1]))
+			{
+				g.DrawString("[" + softLabel_[1] + "]", 180, view_.GetGameHeight() - 14);
+			}
 		}
-		public void SetFrameRate(int p0, int p1, bool p2)
+
+		public static string LT(string text)
 		{
-			throw new NotImplementedException();
+			return text;
 		}
+
+		public static string LT(string text, string args)
+		{
+			return StringUtil.Replace(text, args);
+		}
+
+		public void SetFrameRate(int fps, int wait, bool fixedRate)
+		{
+			frameRate_ = fps;
+		}
+
 		public bool Pop()
 		{
-			throw new NotImplementedException();
+			return formMan_.Pop();
 		}
-		public bool Push(FormBase p0)
+
+		public bool Push(FormBase form)
 		{
-			throw new NotImplementedException();
+			return formMan_.Push(form);
 		}
-		public bool Push(string p0)
+
+		public bool Push(string message)
 		{
-			throw new NotImplementedException();
+			return formMan_.Push(SubForm.MakeDialog(message));
 		}
 	}
 }

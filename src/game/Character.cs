@@ -1,29 +1,19 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using java.lang;
 
 namespace game
 {
+	// characters.txt: name, resource id (-1: not a human figure).
 	public class Character
 	{
-		public Character(string p0)
-		{
-		}
 		public string name_;
 		public int resourceId_;
+
+		public Character(string row)
+		{
+			string[] f = StringUtil.Split(row, "\t");
+			name_ = f[0];
+			resourceId_ = JInteger.ParseInt(f[1]);
+		}
 	}
 }

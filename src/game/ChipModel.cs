@@ -1,41 +1,38 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using java.lang;
 
 namespace game
 {
+	// chips.txt, one row per chip id: name, kind, price, upkeep, sort.
+	// Kinds: 0 ground or terminal part, 1 commodity store, 2 garbage box, 3 material store, 4 facility.
 	public class ChipModel
 	{
-		public ChipModel(int p0, string p1)
-		{
-		}
-		public int sort_;
+		public string name_;
+		public int kind_;
 		public int price_;
+		public int upkeep_;
+		public int sort_;
+
+		public ChipModel(int id, string row)
+		{
+			string[] f = StringUtil.Split(row, "\t");
+			name_ = f[0];
+			kind_ = JInteger.ParseInt(f[1]);
+			price_ = JInteger.ParseInt(f[2]);
+			upkeep_ = JInteger.ParseInt(f[3]);
+			sort_ = JInteger.ParseInt(f[4]);
+		}
 		public bool IsCommodityStore()
 		{
-			throw new NotImplementedException();
+			return kind_ == 1;
 		}
 		public bool IsGarbageBox()
 		{
-			throw new NotImplementedException();
+			return kind_ == 2;
 		}
 		public bool IsMaterialStore()
 		{
-			throw new NotImplementedException();
+			return kind_ == 3;
 		}
 	}
 }

@@ -1,30 +1,25 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using java.lang;
 
 namespace game
 {
+	// enterprise.txt: name, friendship cost, ship type (-1 none, 0 cargo, 1 passenger), level, explanation.
 	public class Enterprise
 	{
-		public Enterprise(string p0)
-		{
-		}
-		public int friendship_;
 		public string name_;
+		public int friendship_;
+		public int type_;
+		public int level_;
 		public string explain_;
+
+		public Enterprise(string row)
+		{
+			string[] f = StringUtil.Split(row, "\t");
+			name_ = f[0];
+			friendship_ = JInteger.ParseInt(f[1]);
+			type_ = JInteger.ParseInt(f[2]);
+			level_ = JInteger.ParseInt(f[3]);
+			explain_ = f[4];
+		}
 	}
 }

@@ -1,27 +1,18 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using java.lang;
 
 namespace game
 {
+	// events.txt, one row per event id: kind (0 talk, 1 event pages, 2 news), index in its table.
 	public class EventData
 	{
-		public EventData(int p0, string p1)
+		public int kind_, index_;
+
+		public EventData(int id, string row)
 		{
+			string[] f = StringUtil.Split(row, "\t");
+			kind_ = JInteger.ParseInt(f[0]);
+			index_ = JInteger.ParseInt(f[1]);
 		}
 	}
 }

@@ -1,49 +1,49 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
 using main;
-using form;
-using surface;
 
 namespace game
 {
 	public class MapChip
 	{
-		public MapChip(int p0, int p1)
-		{
-		}
+		public int x_, y_, modelId_, frame_;
+		public int[] stocks_;
+		public int workTime_;
 		public int fukidashiNo_;
 		public int fukidashiTime_;
-		public void SetModelId(int p0)
+
+		public MapChip(int x, int y)
 		{
-			throw new NotImplementedException();
+			x_ = x;
+			y_ = y;
+			modelId_ = -1;
 		}
-		public void SetFrame(int p0)
+		public void SetModelId(int id)
 		{
-			throw new NotImplementedException();
+			modelId_ = id;
+		}
+		public void SetFrame(int frame)
+		{
+			frame_ = frame;
+		}
+		// Chip 0 is the ground row of chips.txt, so it counts as empty like -1.
+		public bool IsEmpty()
+		{
+			return modelId_ <= 0;
 		}
 		public ChipModel GetModel()
 		{
-			throw new NotImplementedException();
+			return modelId_ < 0 ? null : AppData.GetInstance().chipModels_[modelId_];
 		}
 		public int[] GetStocks()
 		{
-			throw new NotImplementedException();
+			if (stocks_ == null)
+			{
+				stocks_ = new int[AppData.GetInstance().items_.Length];
+			}
+			return stocks_;
 		}
-		public void SetWorkTime(int p0)
+		public void SetWorkTime(int time)
 		{
-			throw new NotImplementedException();
+			workTime_ = time;
 		}
 	}
 }

@@ -1,36 +1,28 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
+using bririlin.unity.util;
 using java.lang;
 using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
 using main;
-using form;
-using surface;
 
 namespace game
 {
+	// ships.txt: model id (its row number), name, type (0 cargo, 1 passenger, 2 war), price, hp, upkeep,
+	// explanation.
+	// state_: 0 idle at a terminal, 1 moving inside the port, 3 leaving, 4 at the home port (map),
+	// 5 sailing, 6 visiting a country, 7 hidden.
 	public class Ship
 	{
-		public Ship(string p0)
-		{
-		}
+		public int modelId_;
 		public int type_;
 		public int state_;
 		public int homeCountry_;
+		public int terminal_;
 		public int tour_;
 		public int tourMode_;
-		public int hp_;
-		public int hpMax_;
+		// The enemy a warship sails out to beat, -1 none.
+		public int enemy_ = -1;
+		public int hp_, hpMax_;
 		public int price_;
+		public int upkeep_;
 		public int moveReadyTerminalType_;
 		public int visitLength_;
 		public int autoCountry_;
@@ -38,51 +30,88 @@ namespace game
 		public bool reservedDestory_;
 		public string name_;
 		public string explain_;
-		public Vector passengers_;
+		public Vector passengers_ = new Vector();
 		public int[] stocks_;
-		public bool IsPassengerShip()
+
+		public Ship(string row)
 		{
-			throw new NotImplementedException();
+			string[] f = StringUtil.Split(row, "\t");
+			modelId_ = JInteger.ParseInt(f[0]);
+			name_ = f[1];
+			type_ = JInteger.ParseInt(f[2]);
+			price_ = JInteger.ParseInt(f[3]);
+			hp_ = hpMax_ = JInteger.ParseInt(f[4]);
+			upkeep_ = JInteger.ParseInt(f[5]);
+			explain_ = f[6];
 		}
 		public bool IsCargoShip()
 		{
-			throw new NotImplementedException();
+			return type_ == 0;
+		}
+		public bool IsPassengerShip()
+		{
+			return type_ == 1;
 		}
 		public bool IsWarShip()
 		{
-			throw new NotImplementedException();
+			return type_ == 2;
 		}
 		public bool IsIdle()
 		{
-			throw new NotImplementedException();
+			return state_ == 0;
 		}
 		public bool CheckPortInside()
 		{
-			throw new NotImplementedException();
+			return state_ <= 3;
 		}
+		// {x, y, frame} on the map: the home country at state 4, the visited country at 6, else the port.
 		public int[] GetMapPos()
 		{
-			throw new NotImplementedException();
+			int country = state_ == 4 ? homeCountry_ : state_ == 6 ? tour_ : 0;
+			int[] sp = AppData.GetInstance().resMap_.seb[0].GetSprite(country, 1);
+			return new int[] { sp[6], sp[7], 0 };
 		}
 		public Ship Clone()
 		{
-			throw new NotImplementedException();
+			Ship ship = (Ship)MemberwiseClone();
+			ship.passengers_ = new Vector();
+			ship.stocks_ = new int[AppData.GetInstance().items_.Length];
+			return ship;
 		}
-		public void DepartureConquest(Enemy p0)
+		public void DepartureConquest(Enemy enemy)
 		{
-			throw new NotImplementedException();
+			enemy_ = enemy.id_;
+			state_ = 3;
 		}
-		public void DepartureTour(Country p0)
+		public void DepartureTour(Country country)
 		{
-			throw new NotImplementedException();
+			tour_ = country.id_;
+			state_ = 3;
 		}
 		public void RemoveShip()
 		{
-			throw new NotImplementedException();
+			AppData app = AppData.GetInstance();
+			for (int i = app.ships_.Size() - 1; i >= 0; i--)
+			{
+				if (app.ships_.ElementAt(i) == this)
+				{
+					app.ships_.RemoveElementAt(i);
+				}
+			}
+			Ship[] slot = app.countries_[homeCountry_].shipSlot_;
+			for (int i = 0; i < slot.Length; i++)
+			{
+				if (slot[i] == this)
+				{
+					slot[i] = null;
+				}
+			}
 		}
-		public void MoveToTerminal(int p0)
+		// -1: any terminal. The ship is put there at once.
+		public void MoveToTerminal(int terminal)
 		{
-			throw new NotImplementedException();
+			terminal_ = terminal;
+			state_ = 0;
 		}
 	}
 }

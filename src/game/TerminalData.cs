@@ -1,28 +1,19 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using java.lang;
 
 namespace game
 {
+	// terminals.txt: name, price. The map of terminal N is terminalN.txt.
 	public class TerminalData
 	{
-		public TerminalData(int p0, string p1)
-		{
-		}
+		public string name_;
 		public int price_;
+
+		public TerminalData(int id, string row)
+		{
+			string[] f = StringUtil.Split(row, "\t");
+			name_ = f[0];
+			price_ = JInteger.ParseInt(f[1]);
+		}
 	}
 }

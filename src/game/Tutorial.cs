@@ -1,27 +1,17 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
 using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace game
 {
+	// tutorial.txt: title, text.
 	public class Tutorial
 	{
-		public Tutorial(int p0, string p1)
+		public string title_, text_;
+
+		public Tutorial(int id, string row)
 		{
+			string[] f = StringUtil.Split(row, "\t");
+			title_ = f[0];
+			text_ = f[1];
 		}
 	}
 }

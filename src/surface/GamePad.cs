@@ -1,29 +1,18 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
 namespace surface
 {
+	// The on-screen pad's settings; mode_ 0 is the only mode here.
 	public class GamePad
 	{
+		private static GamePad instance_;
+		public int mode_;
+
 		public static GamePad GetInstance()
 		{
-			throw new NotImplementedException();
+			if (instance_ == null)
+			{
+				instance_ = new GamePad();
+			}
+			return instance_;
 		}
-		public int mode_;
 	}
 }

@@ -1,31 +1,33 @@
+// Stand-in for the text-entry panel: it stays open until the host answers it (`type TEXT`).
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
 using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace panel
 {
 	public class MainPanel
 	{
-		public MainPanel(string p0, string p1)
+		private static Action<string> pending_;
+
+		public MainPanel(string title, string text)
 		{
 		}
-		public void Show(Canvas p0, Action<string> p1)
+		public void Show(Canvas canvas, Action<string> callback)
 		{
-			throw new NotImplementedException();
+			pending_ = callback;
+		}
+		// Calls the open panel's callback once; null cancels.
+		public static void Answer(string text)
+		{
+			Action<string> callback = pending_;
+			pending_ = null;
+			if (callback != null)
+			{
+				callback(text);
+			}
+		}
+		public static bool IsOpen()
+		{
+			return pending_ != null;
 		}
 	}
 }

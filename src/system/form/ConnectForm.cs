@@ -1,28 +1,14 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
 using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace system.form
 {
 	public static class ConnectForm
 	{
-		public static void DrawConnect(Graphics p0)
+		// The notice shown while a request to a server runs.
+		public static void DrawConnect(Graphics g)
 		{
-			throw new NotImplementedException();
+			g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
+			g.DrawString("连接中…", 90, 150);
 		}
 	}
 }

@@ -1,28 +1,23 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+// Stand-in for the java layer's InputStream: a thin wrapper of a System.IO.Stream.
+using System.IO;
 
 namespace java.io
 {
 	public class InputStream
 	{
+		private readonly Stream stream_;
+
+		public InputStream(Stream stream)
+		{
+			stream_ = stream;
+		}
+		public int Read(byte[] buffer, int offset, int count)
+		{
+			return stream_.Read(buffer, offset, count);
+		}
 		public void Close()
 		{
-			throw new NotImplementedException();
+			stream_.Dispose();
 		}
 	}
 }

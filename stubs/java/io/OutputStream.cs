@@ -1,24 +1,23 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+// Stand-in for the java layer's OutputStream: a thin wrapper of a System.IO.Stream.
+using System.IO;
 
 namespace java.io
 {
 	public class OutputStream
 	{
+		private readonly Stream stream_;
+
+		public OutputStream(Stream stream)
+		{
+			stream_ = stream;
+		}
+		public void Write(byte[] buffer, int offset, int count)
+		{
+			stream_.Write(buffer, offset, count);
+		}
+		public void Close()
+		{
+			stream_.Dispose();
+		}
 	}
 }

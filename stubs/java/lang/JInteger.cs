@@ -1,43 +1,29 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the java layer's Integer: a boxed int and decimal parsing.
 namespace java.lang
 {
 	public class JInteger
 	{
-		public JInteger(int p0)
+		private readonly int value_;
+
+		public JInteger(int value)
 		{
+			value_ = value;
 		}
 		public int IntValue()
 		{
-			throw new NotImplementedException();
+			return value_;
 		}
-		public static int ParseInt(string p0)
+		public static int ParseInt(string s)
 		{
-			throw new NotImplementedException();
+			return int.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 		}
-		public static JInteger ValueOf(string p0)
+		public static JInteger ValueOf(string s)
 		{
-			throw new NotImplementedException();
+			return new JInteger(ParseInt(s));
 		}
-		public static explicit operator int(JInteger p0)
+		public static explicit operator int(JInteger i)
 		{
-			throw new NotImplementedException();
+			return i.value_;
 		}
 	}
 }

@@ -1,28 +1,11 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the java layer's String constructor: bytes decoded as UTF-8.
 namespace java.lang
 {
 	public static class JString
 	{
-		public static string New(byte[] p0)
+		public static string New(byte[] bytes)
 		{
-			throw new NotImplementedException();
+			return System.Text.Encoding.UTF8.GetString(bytes);
 		}
 	}
 }

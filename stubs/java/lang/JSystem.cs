@@ -1,32 +1,15 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the java layer's System: array copy and the wall clock.
 namespace java.lang
 {
 	public static class JSystem
 	{
-		public static void Arraycopy(object p0, int p1, object p2, int p3, int p4)
+		public static void Arraycopy(object src, int srcPos, object dest, int destPos, int length)
 		{
-			throw new NotImplementedException();
+			System.Array.Copy((System.Array)src, srcPos, (System.Array)dest, destPos, length);
 		}
 		public static long CurrentTimeMillis()
 		{
-			throw new NotImplementedException();
+			return System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		}
 	}
 }

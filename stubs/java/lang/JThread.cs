@@ -1,38 +1,27 @@
+// Stand-in for the java layer's Thread: a background System.Threading thread.
 using System;
-using System.Collections;
 using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace java.lang
 {
 	public class JThread
 	{
-		public JThread(JRunnable p0)
+		private readonly Thread thread_;
+
+		public JThread(JRunnable runnable) : this(runnable.Run)
 		{
 		}
-		public JThread(Action p0)
+		public JThread(Action action)
 		{
+			thread_ = new Thread(() => action()) { IsBackground = true };
 		}
 		public void Start()
 		{
-			throw new NotImplementedException();
+			thread_.Start();
 		}
-		public static void Sleep(long p0)
+		public static void Sleep(long millis)
 		{
-			throw new NotImplementedException();
+			Thread.Sleep((int)millis);
 		}
 	}
 }

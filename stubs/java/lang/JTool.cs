@@ -1,28 +1,28 @@
+// Stand-in for the java layer's multi-dimensional "new": jagged arrays of the given sizes.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace java.lang
 {
 	public static class JTool
 	{
-		public static T MakeArray<T>(int[] p0)
+		// MakeArray<int[][]>(new[] { 3, 2 }) gives an int[3][] whose entries are int[2].
+		public static T MakeArray<T>(int[] dims)
 		{
-			throw new NotImplementedException();
+			return (T)(object)Make(typeof(T), dims, 0);
+		}
+
+		private static Array Make(Type type, int[] dims, int depth)
+		{
+			Type element = type.GetElementType();
+			Array array = Array.CreateInstance(element, dims[depth]);
+			if (depth + 1 < dims.Length && element.IsArray)
+			{
+				for (int i = 0; i < array.Length; i++)
+				{
+					array.SetValue(Make(element, dims, depth + 1), i);
+				}
+			}
+			return array;
 		}
 	}
 }

@@ -1,28 +1,11 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the java layer's URLEncoder: UTF-8 percent encoding.
 namespace java.net
 {
 	public static class URLEncoder
 	{
-		public static string Encode(string p0)
+		public static string Encode(string s)
 		{
-			throw new NotImplementedException();
+			return System.Uri.EscapeDataString(s);
 		}
 	}
 }

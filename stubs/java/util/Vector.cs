@@ -1,51 +1,35 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+// Stand-in for the java layer's Vector: a growable list of objects.
+using System.Collections.Generic;
 
 namespace java.util
 {
 	public class Vector
 	{
-		public Vector()
-		{
-		}
+		private readonly List<object> items_ = new List<object>();
+
 		public int Size()
 		{
-			throw new NotImplementedException();
+			return items_.Count;
 		}
-		public object ElementAt(int p0)
+		public object ElementAt(int index)
 		{
-			throw new NotImplementedException();
+			return items_[index];
 		}
-		public void AddElement(object p0)
+		public void AddElement(object obj)
 		{
-			throw new NotImplementedException();
+			items_.Add(obj);
 		}
-		public void RemoveElementAt(int p0)
+		public void RemoveElementAt(int index)
 		{
-			throw new NotImplementedException();
+			items_.RemoveAt(index);
 		}
-		public void SetElementAt(object p0, int p1)
+		public void SetElementAt(object obj, int index)
 		{
-			throw new NotImplementedException();
+			items_[index] = obj;
 		}
 		public void RemoveAllElements()
 		{
-			throw new NotImplementedException();
+			items_.Clear();
 		}
 	}
 }

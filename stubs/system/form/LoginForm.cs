@@ -1,32 +1,16 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the account sign-in: signed in only when the setting GAME_USER holds a user id.
 namespace system.form
 {
 	public static class LoginForm
 	{
 		public static bool IsLogined()
 		{
-			throw new NotImplementedException();
+			return !string.IsNullOrEmpty(GetUsrObjId());
 		}
+
 		public static string GetUsrObjId()
 		{
-			throw new NotImplementedException();
+			return System.Environment.GetEnvironmentVariable("GAME_USER");
 		}
 	}
 }

@@ -1,60 +1,87 @@
+// Stand-in for the framework's record stores: one file per record, <GAME_SAVE>/<store>/<index>.rec;
+// store 1 falls back to the packed records of the build while its folder holds none.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using System.IO;
 
 namespace bririlin.unity.io
 {
 	public class RecordStore
 	{
+		private readonly int store_;
+
+		private RecordStore(int store)
+		{
+			store_ = store;
+		}
+
 		public static void CreateRecordStore()
 		{
-			throw new NotImplementedException();
+			Directory.CreateDirectory(StoreDir(0));
 		}
-		public static RecordStore OpenRecordStore(int p0)
+		public static RecordStore OpenRecordStore(int store)
 		{
-			throw new NotImplementedException();
+			return new RecordStore(store);
 		}
-		public static byte[] ReadRecord(int p0, int p1)
+		public static byte[] ReadRecord(int store, int index)
 		{
-			throw new NotImplementedException();
+			if (store == 1 && Count(1) == 0)
+			{
+				return File.ReadAllBytes(PackedPath(index.ToString()));
+			}
+			return File.ReadAllBytes(RecordPath(store, index));
 		}
-		public void AddRecord(int p0)
+		public void AddRecord(int size)
 		{
-			throw new NotImplementedException();
+			AddRecord(new byte[size]);
 		}
-		public void AddRecord(byte[] p0)
+		public void AddRecord(byte[] data)
 		{
-			throw new NotImplementedException();
+			Directory.CreateDirectory(StoreDir(store_));
+			File.WriteAllBytes(RecordPath(store_, Count(store_)), data);
 		}
 		public void CloseRecordStore()
 		{
-			throw new NotImplementedException();
 		}
+		// Counts the written records only (for store 1, those a download stored).
 		public int GetNumRecords()
 		{
-			throw new NotImplementedException();
+			return Count(store_);
 		}
 		public void RemoveLastRecord()
 		{
-			throw new NotImplementedException();
+			File.Delete(RecordPath(store_, Count(store_) - 1));
 		}
-		public byte[] ReadRecord(int p0)
+		public byte[] ReadRecord(int index)
 		{
-			throw new NotImplementedException();
+			return ReadRecord(store_, index);
+		}
+		public void SetRecord(int index, byte[] data)
+		{
+			File.WriteAllBytes(RecordPath(store_, index), data);
+		}
+
+		internal static string PackedPath(string name)
+		{
+			return Path.Combine(AppContext.BaseDirectory, "records", name);
+		}
+
+		private static string StoreDir(int store)
+		{
+			string dir = Environment.GetEnvironmentVariable("GAME_SAVE");
+			return Path.Combine(string.IsNullOrEmpty(dir) ? "save" : dir, store.ToString());
+		}
+		private static string RecordPath(int store, int index)
+		{
+			return Path.Combine(StoreDir(store), index + ".rec");
+		}
+		private static int Count(int store)
+		{
+			int n = 0;
+			while (File.Exists(RecordPath(store, n)))
+			{
+				n++;
+			}
+			return n;
 		}
 	}
 }

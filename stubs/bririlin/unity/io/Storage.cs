@@ -1,28 +1,13 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+// Stand-in for the framework's bundled files: records/<name> next to the program.
+using System.IO;
 
 namespace bririlin.unity.io
 {
 	public static class Storage
 	{
-		public static byte[] Read(int p0, bool p1, string p2)
+		public static byte[] Read(int kind, bool external, string name)
 		{
-			throw new NotImplementedException();
+			return File.ReadAllBytes(RecordStore.PackedPath(name));
 		}
 	}
 }

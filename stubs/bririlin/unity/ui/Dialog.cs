@@ -1,35 +1,28 @@
+// Stand-in for the framework's blocking system dialog: printed, and answered by Dialog.answer_.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.ui
 {
 	public class Dialog
 	{
-		public Dialog(int p0, string p1)
+		// Set by the host to read its next command; null answers 0.
+		public static Func<int> answer_;
+
+		private readonly string title_;
+		private string text_;
+
+		public Dialog(int type, string title)
 		{
+			title_ = title;
 		}
-		public void SetText(string p0)
+		public void SetText(string text)
 		{
-			throw new NotImplementedException();
+			text_ = text;
 		}
 		public int Show()
 		{
-			throw new NotImplementedException();
+			Console.WriteLine("dialog: " + title_ + " | " + text_);
+			return answer_ == null ? 0 : answer_();
 		}
 	}
 }

@@ -1,28 +1,21 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's font: 12 px per full-width character, 6 per ASCII one.
 namespace bririlin.unity.ui
 {
 	public class Font
 	{
-		public int StringWidth(string p0)
+		public int StringWidth(string s)
 		{
-			throw new NotImplementedException();
+			int width = 0;
+			foreach (char c in s)
+			{
+				width += CharWidth(c);
+			}
+			return width;
+		}
+
+		internal static int CharWidth(char c)
+		{
+			return c < 128 ? 6 : 12;
 		}
 	}
 }

@@ -1,52 +1,87 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
+// Stand-in for the framework's form stack: the top form updates, every form draws, bottom first.
+using System.Collections.Generic;
 using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.ui
 {
 	public class FormManager
 	{
+		private static FormManager instance_;
+		private readonly List<FormBase> forms_ = new List<FormBase>();
+		public Graphics graphics_ = new Graphics();
+
 		public static FormManager GetInstance()
 		{
-			throw new NotImplementedException();
+			if (instance_ == null)
+			{
+				instance_ = new FormManager();
+			}
+			return instance_;
 		}
-		public bool Push(FormBase p0)
+		public bool Push(FormBase form)
 		{
-			throw new NotImplementedException();
+			form.Init();
+			forms_.Add(form);
+			return true;
 		}
 		public bool Pop()
 		{
-			throw new NotImplementedException();
+			FormBase top = GetTopForm();
+			if (top == null)
+			{
+				return false;
+			}
+			top.Finish();
+			forms_.RemoveAt(forms_.LastIndexOf(top));
+			if (forms_.Count > 0)
+			{
+				GetTopForm().Resume();
+			}
+			return true;
 		}
 		public bool RemoveAllForms()
 		{
-			throw new NotImplementedException();
+			for (int i = forms_.Count - 1; i >= 0; i--)
+			{
+				forms_[i].Finish();
+			}
+			forms_.Clear();
+			return true;
 		}
 		public void DrawAllForms()
 		{
-			throw new NotImplementedException();
+			graphics_.strings_.Clear();
+			graphics_.frame_++;
+			foreach (FormBase form in forms_.ToArray())
+			{
+				form.Draw(graphics_);
+			}
 		}
-		public bool ChangeCurrentForm(FormBase p0, bool p1)
+		public bool ChangeCurrentForm(FormBase form, bool unused)
 		{
-			throw new NotImplementedException();
+			FormBase top = GetTopForm();
+			if (top != null)
+			{
+				top.Finish();
+				forms_.RemoveAt(forms_.LastIndexOf(top));
+			}
+			return Push(form);
 		}
 		public FormBase GetTopForm()
 		{
-			throw new NotImplementedException();
+			return forms_.Count == 0 ? null : forms_[forms_.Count - 1];
+		}
+		public void Update()
+		{
+			FormBase top = GetTopForm();
+			if (top != null)
+			{
+				top.Update();
+			}
+		}
+		public int Count()
+		{
+			return forms_.Count;
 		}
 	}
 }

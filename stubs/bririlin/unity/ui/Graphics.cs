@@ -1,96 +1,72 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+// Stand-in for the engine's renderer: draws nothing and records the text each frame draws.
+using System.Collections.Generic;
 
 namespace bririlin.unity.ui
 {
 	public class Graphics
 	{
-		public static int GetColorOfRGB(int p0, int p1, int p2)
+		private static readonly Font font_ = new Font();
+		// Every DrawString text of the frame, in drawing order (FormManager.DrawAllForms clears it).
+		public List<string> strings_ = new List<string>();
+		// The number of the frame being drawn, counted by FormManager.DrawAllForms.
+		public int frame_;
+
+		public static int GetColorOfRGB(int r, int g, int b)
 		{
-			throw new NotImplementedException();
+			return (r << 16) | (g << 8) | b;
 		}
-		public static void SetAutoTextLayout(bool p0)
+		public static void SetAutoTextLayout(bool on)
 		{
-			throw new NotImplementedException();
 		}
-		public Font GetFont(Font p0)
+		public Font GetFont(Font font)
 		{
-			throw new NotImplementedException();
+			return font_;
 		}
-		public void ClipRect(int p0, int p1, int p2, int p3, bool p4)
+		public void ClipRect(int x, int y, int w, int h, bool push)
 		{
-			throw new NotImplementedException();
 		}
-		public void SetClip(int p0, int p1, int p2, int p3)
+		public void SetClip(int x, int y, int w, int h)
 		{
-			throw new NotImplementedException();
 		}
 		public void ClearClip()
 		{
-			throw new NotImplementedException();
 		}
 		public void PopClip()
 		{
-			throw new NotImplementedException();
 		}
-		public void SetColor(int p0)
+		public void SetColor(int color)
 		{
-			throw new NotImplementedException();
 		}
-		public void FillRect(int p0, int p1, int p2, int p3)
+		public void FillRect(int x, int y, int w, int h)
 		{
-			throw new NotImplementedException();
 		}
-		public void DrawString(string p0, int p1, int p2)
+		public void DrawString(string text, int x, int y)
 		{
-			throw new NotImplementedException();
+			strings_.Add(text);
 		}
-		public void SetRenderMode(int p0, int p1, int p2)
+		public void SetRenderMode(int mode, int alpha, int value)
 		{
-			throw new NotImplementedException();
 		}
-		public void DrawImage(Image p0, int p1, int p2, int p3, int p4, int p5, int p6)
+		public void DrawImage(Image img, int x, int y, int sx, int sy, int w, int h)
 		{
-			throw new NotImplementedException();
 		}
-		public void PushOrigin(int p0, int p1, bool p2)
+		public void PushOrigin(int x, int y, bool relative)
 		{
-			throw new NotImplementedException();
 		}
 		public void PopOrigin()
 		{
-			throw new NotImplementedException();
 		}
-		public void PushBlendMode(int p0, int p1, int p2, int p3, int p4)
+		public void PushBlendMode(int mode, int r, int g, int b, int a)
 		{
-			throw new NotImplementedException();
 		}
 		public void PopBlendMode()
 		{
-			throw new NotImplementedException();
 		}
-		public void PushMatrix(Matrix p0)
+		public void PushMatrix(Matrix m)
 		{
-			throw new NotImplementedException();
 		}
 		public void PopMatrix()
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

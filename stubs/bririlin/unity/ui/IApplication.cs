@@ -1,40 +1,67 @@
+// Stand-in for the framework's application: work queued for the frame thread and server calls for coroutines.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Text;
 using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
 using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.ui
 {
 	public class IApplication
 	{
+		private static IApplication current_;
+		private static string retOfSrvProc_ = string.Empty;
+		private readonly Queue<ThreadStart> queue_ = new Queue<ThreadStart>();
+
+		public IApplication()
+		{
+			current_ = this;
+		}
 		public static IApplication GetCurrentApp()
 		{
-			throw new NotImplementedException();
+			return current_;
 		}
-		public void RunOnUiThread(ThreadStart p0, bool p1)
+		// Queued from any thread; Frame() runs it on the frame thread.
+		public void RunOnUiThread(ThreadStart work, bool unused)
 		{
-			throw new NotImplementedException();
+			lock (queue_)
+			{
+				queue_.Enqueue(work);
+			}
 		}
-		public IEnumerator DoProcOnSrv(string p0, string[] p1)
+		public void Frame()
 		{
-			throw new NotImplementedException();
+			while (true)
+			{
+				ThreadStart work;
+				lock (queue_)
+				{
+					if (queue_.Count == 0)
+					{
+						return;
+					}
+					work = queue_.Dequeue();
+				}
+				work();
+			}
+		}
+		// POSTs p0..pN to url; the trimmed reply, or string.Empty on any failure, goes to GetRetOfSrvProc().
+		public IEnumerator DoProcOnSrv(string url, string[] prm)
+		{
+			try
+			{
+				retOfSrvProc_ = Encoding.UTF8.GetString(Http.Post(url, prm)).Trim();
+			}
+			catch (Exception)
+			{
+				retOfSrvProc_ = string.Empty;
+			}
+			yield break;
 		}
 		public static string GetRetOfSrvProc()
 		{
-			throw new NotImplementedException();
+			return retOfSrvProc_;
 		}
 	}
 }

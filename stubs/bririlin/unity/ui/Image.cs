@@ -1,24 +1,15 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's image: a blank placeholder of a size.
 namespace bririlin.unity.ui
 {
 	public class Image
 	{
+		public readonly int width_;
+		public readonly int height_;
+
+		public Image(int width, int height)
+		{
+			width_ = width;
+			height_ = height;
+		}
 	}
 }

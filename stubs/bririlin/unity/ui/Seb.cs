@@ -1,52 +1,58 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's sprite animation: frames of sprites from one seb.inf line; drawing does nothing.
 namespace bririlin.unity.ui
 {
 	public class Seb
 	{
-		public int[] GetSprite(int p0, int p1)
+		// [frame][sprite] = {n, img, sx, sy, w, h, x, y}
+		private readonly int[][][] frames_;
+		private int frame_;
+
+		// Frames are separated by '|', sprites by ';', each sprite "img,sx,sy,w,h,x,y".
+		public Seb(string line)
 		{
-			throw new NotImplementedException();
+			string[] frames = line.Split('|');
+			frames_ = new int[frames.Length][][];
+			for (int f = 0; f < frames.Length; f++)
+			{
+				string[] sprites = frames[f].Split(';');
+				frames_[f] = new int[sprites.Length][];
+				for (int n = 0; n < sprites.Length; n++)
+				{
+					string[] v = sprites[n].Split(',');
+					int[] sp = new int[8];
+					sp[0] = n;
+					for (int i = 0; i < 7; i++)
+					{
+						sp[i + 1] = int.Parse(v[i]);
+					}
+					frames_[f][n] = sp;
+				}
+			}
 		}
-		public int[][] GetSprites(int p0)
+		public int[] GetSprite(int frame, int n)
 		{
-			throw new NotImplementedException();
+			return frames_[frame][n];
 		}
-		public void Draw(Graphics p0, int p1, int p2, Image[] p3)
+		public int[][] GetSprites(int frame)
 		{
-			throw new NotImplementedException();
+			return frames_[frame];
 		}
-		public void Draw(Graphics p0, int p1, int p2, Image[] p3, int p4)
+		public void Draw(Graphics g, int x, int y, Image[] img)
 		{
-			throw new NotImplementedException();
 		}
-		public void DrawFrame(Graphics p0, int p1, int p2, Image[] p3, int p4)
+		public void Draw(Graphics g, int x, int y, Image[] img, int frame)
 		{
-			throw new NotImplementedException();
+		}
+		public void DrawFrame(Graphics g, int x, int y, Image[] img, int frame)
+		{
 		}
 		public int GetMaxFrame()
 		{
-			throw new NotImplementedException();
+			return frames_.Length;
 		}
 		public void Frame()
 		{
-			throw new NotImplementedException();
+			frame_ = (frame_ + 1) % frames_.Length;
 		}
 	}
 }

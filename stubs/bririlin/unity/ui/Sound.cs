@@ -1,32 +1,13 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's sound: silent.
 namespace bririlin.unity.ui
 {
 	public class Sound
 	{
-		public void SetLoop(int p0)
+		public void SetLoop(int loop)
 		{
-			throw new NotImplementedException();
 		}
-		public void SetSoundType(int p0)
+		public void SetSoundType(int type)
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

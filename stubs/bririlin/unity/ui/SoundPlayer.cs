@@ -1,44 +1,33 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's sound player: keeps volume and mute per channel (0 BGM, 1 SE), plays nothing.
 namespace bririlin.unity.ui
 {
 	public class SoundPlayer
 	{
+		private static SoundPlayer instance_;
+		public readonly int[] volume_ = { 255, 255 };
+		public readonly bool[] mute_ = new bool[2];
+
 		public static SoundPlayer GetInstance()
 		{
-			throw new NotImplementedException();
+			if (instance_ == null)
+			{
+				instance_ = new SoundPlayer();
+			}
+			return instance_;
 		}
 		public void StopAll()
 		{
-			throw new NotImplementedException();
 		}
-		public void SetVolume(int p0, int p1)
+		public void SetVolume(int channel, int volume)
 		{
-			throw new NotImplementedException();
+			volume_[channel] = volume;
 		}
-		public void SetMute(int p0, bool p1)
+		public void SetMute(int channel, bool mute)
 		{
-			throw new NotImplementedException();
+			mute_[channel] = mute;
 		}
-		public void Play(Sound p0)
+		public void Play(Sound sound)
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

@@ -1,82 +1,129 @@
+// Stand-in for the framework's text layout: <po=c> centres, <br> or '\n' breaks, lines wrap at the
+// width (12 px per full-width character, 6 per ASCII one), and Draw hands each visible line to DrawString.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using System.Collections.Generic;
 
 namespace bririlin.unity.ui
 {
 	public class TextLayout
 	{
+		private const int FONT_SIZE = 12;
+		private int width_;
+		private int lineSpace_;
+		// Thousandths of a character revealed per Frame(); 0 shows the text at once.
+		private int speed_;
+		private string text_ = string.Empty;
+		private bool centre_;
+		private readonly List<string> lines_ = new List<string>();
+		private int total_;
+		private int shown_;
+		private int progress_;
+
 		public TextLayout()
 		{
 		}
 		public TextLayout(bool p0, bool p1)
 		{
 		}
-		public void SetSize(float p0, float p1)
+		public void SetSize(float width, float height)
 		{
-			throw new NotImplementedException();
+			width_ = (int)width;
+			Layout();
 		}
-		public void SetColor(int p0)
+		public void SetColor(int color)
 		{
-			throw new NotImplementedException();
 		}
-		public void SetLineSpace(int p0)
+		public void SetLineSpace(int space)
 		{
-			throw new NotImplementedException();
+			lineSpace_ = space;
 		}
-		public void SetText(string p0)
+		public void SetText(string text)
 		{
-			throw new NotImplementedException();
+			text_ = text ?? string.Empty;
+			Layout();
+			shown_ = speed_ > 0 ? 0 : total_;
+			progress_ = 0;
 		}
 		public void Flush()
 		{
-			throw new NotImplementedException();
+			shown_ = total_;
 		}
-		public void SetSpeed(int p0)
+		public void SetSpeed(int speed)
 		{
-			throw new NotImplementedException();
+			speed_ = speed;
 		}
-		public void SetTextCheckSize(int p0)
+		public void SetTextCheckSize(int size)
 		{
-			throw new NotImplementedException();
 		}
 		public int GetHeight()
 		{
-			throw new NotImplementedException();
+			return Math.Max(0, lines_.Count * GetLineStep() - lineSpace_);
 		}
 		public int GetLineStep()
 		{
-			throw new NotImplementedException();
+			return FONT_SIZE + lineSpace_;
 		}
 		public void Frame()
 		{
-			throw new NotImplementedException();
+			if (shown_ < total_)
+			{
+				progress_ += speed_;
+				shown_ = Math.Min(total_, shown_ + progress_ / 1000);
+				progress_ %= 1000;
+			}
 		}
 		public bool IsEnd()
 		{
-			throw new NotImplementedException();
+			return shown_ >= total_;
 		}
 		public void Dispose()
 		{
-			throw new NotImplementedException();
 		}
-		public void Draw(Graphics p0, int p1, int p2)
+		public void Draw(Graphics g, int x, int y)
 		{
-			throw new NotImplementedException();
+			int left = shown_;
+			for (int i = 0; i < lines_.Count && left > 0; i++)
+			{
+				string line = lines_[i];
+				if (line.Length == 0)
+				{
+					continue;
+				}
+				int dx = centre_ ? (width_ - new Font().StringWidth(line)) / 2 : 0;
+				g.DrawString(line.Substring(0, Math.Min(left, line.Length)), x + dx, y + i * GetLineStep());
+				left -= line.Length;
+			}
+		}
+
+		private void Layout()
+		{
+			string text = text_.Replace("\r\n", "\n").Replace("<br>", "\n");
+			centre_ = text.Contains("<po=c>");
+			text = text.Replace("<po=c>", string.Empty);
+			lines_.Clear();
+			total_ = 0;
+			foreach (string para in text.Split('\n'))
+			{
+				string line = string.Empty;
+				int lineWidth = 0;
+				foreach (char c in para)
+				{
+					if (width_ > 0 && line.Length > 0 && lineWidth + Font.CharWidth(c) > width_)
+					{
+						lines_.Add(line);
+						line = string.Empty;
+						lineWidth = 0;
+					}
+					line += c;
+					lineWidth += Font.CharWidth(c);
+				}
+				lines_.Add(line);
+			}
+			foreach (string line in lines_)
+			{
+				total_ += line.Length;
+			}
+			shown_ = Math.Min(shown_, total_);
 		}
 	}
 }

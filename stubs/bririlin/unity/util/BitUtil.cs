@@ -1,32 +1,15 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's bit helpers.
 namespace bririlin.unity.util
 {
 	public static class BitUtil
 	{
-		public static bool Check(int p0, int p1)
+		public static bool Check(int value, int mask)
 		{
-			throw new NotImplementedException();
+			return (value & mask) != 0;
 		}
-		public static int On(int p0, int p1)
+		public static int On(int value, int bit)
 		{
-			throw new NotImplementedException();
+			return value | (1 << bit);
 		}
 	}
 }

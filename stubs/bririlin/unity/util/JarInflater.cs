@@ -1,35 +1,37 @@
-using System;
-using System.Collections;
-using System.Threading;
+// Stand-in for the framework's jar reader: a zip archive held in memory.
+using System.IO;
+using System.IO.Compression;
 using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.util
 {
 	public class JarInflater
 	{
-		public JarInflater(byte[] p0)
+		private readonly ZipArchive zip_;
+
+		public JarInflater(byte[] data)
 		{
+			zip_ = new ZipArchive(new MemoryStream(data), ZipArchiveMode.Read);
 		}
-		public InputStream GetInputStream(string p0)
+		// null when the jar has no such entry.
+		public InputStream GetInputStream(string name)
 		{
-			throw new NotImplementedException();
+			ZipArchiveEntry entry = zip_.GetEntry(name);
+			if (entry == null)
+			{
+				return null;
+			}
+			MemoryStream ms = new MemoryStream();
+			using (Stream s = entry.Open())
+			{
+				s.CopyTo(ms);
+			}
+			ms.Position = 0;
+			return new InputStream(ms);
 		}
 		public void Close()
 		{
-			throw new NotImplementedException();
+			zip_.Dispose();
 		}
 	}
 }

@@ -1,36 +1,20 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's translation table: the text is already in the one language.
 namespace bririlin.unity.util
 {
 	public static class Language
 	{
-		public static string LT(string p0, object p1)
+		// Fills <0>, <1>... with the tab-separated fields of arg's text.
+		public static string LT(string format, object arg)
 		{
-			throw new NotImplementedException();
+			return StringUtil.Replace(format, arg == null ? string.Empty : arg.ToString());
 		}
 		public static string GetLanguageCode()
 		{
-			throw new NotImplementedException();
+			return "zh";
 		}
 		public static bool Japanese()
 		{
-			throw new NotImplementedException();
+			return false;
 		}
 	}
 }

@@ -1,36 +1,25 @@
+// Stand-in for the framework's log: one line `log: TEXT` on standard output.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.util
 {
 	public static class Log
 	{
-		public static void Info(string p0)
+		public static void Info(string text)
 		{
-			throw new NotImplementedException();
+			// Only the first line is printed, so an exception's text gives its type and message
+			// without the stack trace.
+			string line = text ?? string.Empty;
+			int end = line.IndexOfAny(new[] { '\r', '\n' });
+			Console.WriteLine("log: " + (end < 0 ? line : line.Substring(0, end)));
 		}
-		public static void Info(Exception p0)
+		public static void Info(Exception e)
 		{
-			throw new NotImplementedException();
+			Info(e.GetType().FullName + ": " + e.Message);
 		}
-		public static void Info(string p0, Exception p1)
+		public static void Info(string text, Exception e)
 		{
-			throw new NotImplementedException();
+			Info(e == null ? text : text + " " + e.GetType().FullName + ": " + e.Message);
 		}
 	}
 }

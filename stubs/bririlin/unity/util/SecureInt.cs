@@ -1,34 +1,20 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's obfuscated int: here it only holds the value.
 namespace bririlin.unity.util
 {
 	public class SecureInt
 	{
+		private readonly int value_;
+
 		public SecureInt()
 		{
 		}
-		public SecureInt(int p0)
+		public SecureInt(int value)
 		{
+			value_ = value;
 		}
 		public int Get()
 		{
-			throw new NotImplementedException();
+			return value_;
 		}
 	}
 }

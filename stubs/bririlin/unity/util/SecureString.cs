@@ -1,43 +1,29 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the framework's obfuscated string: here it only holds the value.
 namespace bririlin.unity.util
 {
 	public class SecureString
 	{
-		public SecureString(string p0)
+		private readonly string value_;
+
+		public SecureString(string value)
 		{
+			value_ = value;
 		}
-		public static SecureString ValueOf(string p0)
+		public static SecureString ValueOf(string value)
 		{
-			throw new NotImplementedException();
+			return new SecureString(value);
 		}
-		public bool EndsWith(string p0)
+		public bool EndsWith(string suffix)
 		{
-			throw new NotImplementedException();
+			return value_.EndsWith(suffix, System.StringComparison.Ordinal);
 		}
-		public string ToString()
+		public override string ToString()
 		{
-			throw new NotImplementedException();
+			return value_;
 		}
-		public static string ToString(SecureString p0)
+		public static string ToString(SecureString ss)
 		{
-			throw new NotImplementedException();
+			return ss == null ? null : ss.value_;
 		}
 	}
 }

@@ -1,44 +1,57 @@
-using System;
-using System.Collections;
-using System.Threading;
+// Stand-in for the framework's stream helpers: ints are 4 bytes big-endian, strings a length then UTF-8.
+using System.IO;
+using System.Text;
 using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
 
 namespace bririlin.unity.util
 {
 	public static class StreamUtil
 	{
-		public static byte[] Read(InputStream p0)
+		public static byte[] Read(InputStream input)
 		{
-			throw new NotImplementedException();
+			MemoryStream ms = new MemoryStream();
+			byte[] buffer = new byte[8192];
+			int n;
+			while ((n = input.Read(buffer, 0, buffer.Length)) > 0)
+			{
+				ms.Write(buffer, 0, n);
+			}
+			return ms.ToArray();
 		}
-		public static void WriteString(OutputStream p0, string p1)
+		public static void WriteString(OutputStream output, string s)
 		{
-			throw new NotImplementedException();
+			byte[] bytes = Encoding.UTF8.GetBytes(s ?? string.Empty);
+			WriteInt(output, bytes.Length);
+			output.Write(bytes, 0, bytes.Length);
 		}
-		public static void WriteInt(OutputStream p0, int p1)
+		public static void WriteInt(OutputStream output, int value)
 		{
-			throw new NotImplementedException();
+			byte[] bytes = { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+			output.Write(bytes, 0, 4);
 		}
-		public static string ReadString(InputStream p0)
+		public static string ReadString(InputStream input)
 		{
-			throw new NotImplementedException();
+			return Encoding.UTF8.GetString(ReadFully(input, ReadInt(input)));
 		}
-		public static int ReadInt(InputStream p0)
+		public static int ReadInt(InputStream input)
 		{
-			throw new NotImplementedException();
+			byte[] b = ReadFully(input, 4);
+			return (b[0] << 24) | (b[1] << 16) | (b[2] << 8) | b[3];
+		}
+
+		private static byte[] ReadFully(InputStream input, int length)
+		{
+			byte[] bytes = new byte[length];
+			for (int done = 0; done < length; )
+			{
+				int n = input.Read(bytes, done, length - done);
+				if (n <= 0)
+				{
+					throw new EndOfStreamException();
+				}
+				done += n;
+			}
+			return bytes;
 		}
 	}
 }

@@ -1,48 +1,67 @@
+// Stand-in for the framework's string helpers: splitting, placeholder filling, text tables from a jar.
 using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
 
 namespace bririlin.unity.util
 {
 	public static class StringUtil
 	{
-		public static string[] Split(string p0, string p1)
+		// Splits on the literal separator and keeps empty fields; null or "" gives one empty field.
+		public static string[] Split(string s, string sep)
 		{
-			throw new NotImplementedException();
+			return Split(s, sep, false, false, true);
 		}
-		public static string[] Split(string p0, string p1, bool p2)
+		// The flags: trim (each field trimmed), dropEmpty (empty fields left out) and all (false splits
+		// at the first separator only, so MakeEvent's "id,text" keeps the commas of its text); the
+		// three-argument form is Split(s, sep, trim, false, true).
+		public static string[] Split(string s, string sep, bool trim)
 		{
-			throw new NotImplementedException();
+			return Split(s, sep, trim, false, true);
 		}
-		public static string[] Split(string p0, string p1, bool p2, bool p3, bool p4)
+		public static string[] Split(string s, string sep, bool trim, bool dropEmpty, bool all)
 		{
-			throw new NotImplementedException();
+			string[] fields = string.IsNullOrEmpty(s) ? new[] { string.Empty } : s.Split(sep, all ? int.MaxValue : 2);
+			List<string> list = new List<string>();
+			foreach (string f in fields)
+			{
+				string field = trim ? f.Trim() : f;
+				if (!dropEmpty || field.Length > 0)
+				{
+					list.Add(field);
+				}
+			}
+			return list.ToArray();
 		}
-		public static string Replace(string p0, string p1, string p2)
+		public static string Replace(string text, string from, string to)
 		{
-			throw new NotImplementedException();
+			return text.Replace(from, to);
 		}
-		public static string Replace(string p0, string p1)
+		// Fills <0>, <1>... with the tab-separated args.
+		public static string Replace(string text, string args)
 		{
-			throw new NotImplementedException();
+			string[] list = Split(args, "\t");
+			for (int i = 0; i < list.Length; i++)
+			{
+				text = text.Replace("<" + i + ">", list[i]);
+			}
+			return text;
 		}
-		public static string[] LoadStringArray(JarInflater p0, string p1)
+		public static string[] LoadStringArray(JarInflater jar, string name)
 		{
-			throw new NotImplementedException();
+			java.io.InputStream input = jar.GetInputStream(name);
+			if (input == null)
+			{
+				throw new FileNotFoundException("no entry " + name + " in the jar");
+			}
+			string text = Encoding.UTF8.GetString(StreamUtil.Read(input)).Replace("\r\n", "\n");
+			input.Close();
+			if (text.EndsWith("\n", StringComparison.Ordinal))
+			{
+				text = text.Substring(0, text.Length - 1);
+			}
+			return text.Length == 0 ? new string[0] : text.Split('\n');
 		}
 	}
 }

@@ -1,32 +1,26 @@
-using System;
-using System.Collections;
-using System.Threading;
-using java.io;
-using java.lang;
-using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.surface;
-using bririlin.unity.system;
-using bririlin.unity.ui;
-using bririlin.unity.util;
-using game;
-using main;
-using form;
-using surface;
-
+// Stand-in for the store's billing client: it always answers unpaid; only a test's own SetRestoredForTest call sets otherwise.
 namespace system.billing.ui
 {
 	public class BillingManager
 	{
+		private static readonly BillingManager instance_ = new BillingManager();
+		private volatile bool restored_;
+
 		public static BillingManager GetInstance()
 		{
-			throw new NotImplementedException();
+			return instance_;
 		}
-		public bool CallRestoreFlow(out string p0)
+
+		// For tests only: nothing in the program calls it.
+		public void SetRestoredForTest(bool restored)
 		{
-			throw new NotImplementedException();
+			restored_ = restored;
+		}
+
+		public bool CallRestoreFlow(out string message)
+		{
+			message = restored_ ? "购买记录已恢复。" : "没有可恢复的购买记录。";
+			return restored_;
 		}
 	}
 }
