@@ -398,6 +398,8 @@ namespace form
 							Log.Info(e);
 						}
 						e_ = e;
+						errorInfo_ = ToString();
+						errorException_ = string.Empty + e_;
 						error_ = LT("读取失败了。");
 						ChangeState(STATE_ERROR);
 						return;
@@ -432,6 +434,8 @@ namespace form
 							Log.Info(e);
 						}
 						e_ = e;
+						errorInfo_ = ToString();
+						errorException_ = string.Empty + e_;
 						Log.Info(string.Empty + e_, null);
 						error_ = LT("读取失败了。");
 						ChangeState(STATE_ERROR);
@@ -487,9 +491,9 @@ namespace form
 
 		public void Load()
 		{
-			// loadMax_ of 30 should match the number of loadCnt_ increments below, or the bar
+			// loadMax_ of 29 should match the number of loadCnt_ increments below, or the bar
 			// stops short of full or runs past it.
-			loadMax_ = 30;
+			loadMax_ = 29;
 			loadCnt_ = 0;
 			if (apdat_.resCom_ != null)
 			{

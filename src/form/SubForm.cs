@@ -5,6 +5,7 @@ using bririlin.unity.type;
 using bririlin.unity.util;
 using bririlin.common.cfg;
 using java.lang;
+using System.Linq;
 
 namespace form
 {
@@ -88,7 +89,18 @@ public partial class SubForm : MyFormBase
 
     public const int TYPE_AUTO_TOUR = 36;
 
-    private static readonly int[][] softLabels_;
+    private static readonly int[][] softLabels_ = new int[][]
+    {
+        // {left, right} by type: 3 "返回" is back, 7 saves (type 2), 9 names the next sort (type 24).
+        new int[] { 0, 0 }, new int[] { 0, 3 }, new int[] { 7, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 0 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 },
+        new int[] { 0, 0 }, new int[] { 0, 0 }, new int[] { 0, 0 }, new int[] { 0, 3 }, new int[] { 9, 3 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 }, new int[] { 0, 3 },
+        new int[] { 0, 3 }, new int[] { 0, 3 }
+    };
 
     private const int MENU_BUILD = 0;
 
@@ -514,7 +526,7 @@ public partial class SubForm : MyFormBase
 
 	private int[] commodityList_;
 
-	private static readonly int[] CSORTSOFT;
+	private static readonly int[] CSORTSOFT = new int[] { 8, 9, 10 };
 
 	private int[] tourList_;
 
@@ -772,6 +784,7 @@ public partial class SubForm : MyFormBase
 		form.textLay_.SetText(text);
 		form.textLay_.Flush();
 		form.page_ = 0;
+		form.name_ = app.newsTitles_[id];
 		// Page count rounds up: (height + 6) divided by the line step gives the number of lines,
 		// and adding lineSpace - 1 before dividing by lineSpace rounds up. With a height of 100, a
 		// step of 16 and lineSpace 6, that is (106 / 16 + 5) / 6 = (6 + 5) / 6 = 1 page.
@@ -779,46 +792,7 @@ public partial class SubForm : MyFormBase
 		return form;
 	}
 
-	public int[] FrameMenu()
-	{
-		throw new System.NotImplementedException();
-	}
-	public void RemoveAllMenuForms()
-	{
-		throw new System.NotImplementedException();
-	}
-	public void textLay_SetPos(int p0, int p1)
-	{
-		throw new System.NotImplementedException();
-	}
-	public void BuyItem(Country p0, int p1, int p2)
-	{
-		throw new System.NotImplementedException();
-	}
-	public void SetEvent(int p0)
-	{
-		throw new System.NotImplementedException();
-	}
-	public int GetTransportMaterialNum(int p0)
-	{
-		throw new System.NotImplementedException();
-	}
-	public void ChangeCommoditySlot(int p0, int p1)
-	{
-		throw new System.NotImplementedException();
-	}
-	public void UpdateCommodityList()
-	{
-		throw new System.NotImplementedException();
-	}
-	public void HideNewIcon(int p0)
-	{
-		throw new System.NotImplementedException();
-	}
-	public int GetEnterprise(int p0)
-	{
-		throw new System.NotImplementedException();
-	}
+@@NEW@@
 }
 
 }

@@ -614,6 +614,8 @@ namespace main
 					if (r.ints[n + 5 + s] > 0)
 					{
 						c.shipSlot_[s] = shipModels_[r.ints[n + 5 + s] - 1].Clone();
+						c.shipSlot_[s].homeCountry_ = i;
+						c.shipSlot_[s].state_ = 4;
 					}
 				}
 				for (int m = 0; m < MATERIALS; m++)

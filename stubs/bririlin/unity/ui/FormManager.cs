@@ -57,8 +57,17 @@ namespace bririlin.unity.ui
 				form.Draw(graphics_);
 			}
 		}
+		// A form already on the stack becomes current by closing the forms above it.
 		public bool ChangeCurrentForm(FormBase form, bool unused)
 		{
+			if (forms_.Contains(form))
+			{
+				while (GetTopForm() != form)
+				{
+					Pop();
+				}
+				return true;
+			}
 			FormBase top = GetTopForm();
 			if (top != null)
 			{
