@@ -501,8 +501,8 @@ namespace form
                         {
                             // 大丈夫ならフォームを出す
                             SubForm form = new SubForm(TYPE_TOUR_SELECT, 0, 20);
-                            // The ship is passed on, and this menu is popped before the tour form
-                            // is pushed, so closing the tour form returns to the screen below.
+                            // The tour form starts the chosen tour on the ship passed on. This menu
+                            // is popped first, so closing the tour form returns to the screen below.
                             form.ship_ = ship_;
                             formMan_.Pop();
                             return formMan_.Push(form);
@@ -1578,6 +1578,7 @@ namespace form
                 {
                     // 決定
                     result_ = tourList_[select_];
+                    if (ship_ != null) { return StartTour(); } // given a ship by the ship menu
                     return formMan_.Pop();
                 }
 
