@@ -32,6 +32,30 @@ namespace tests
 		}
 
 		[Fact]
+		public void TheTablesLoadByTheirRules()
+		{
+			using (Harness h = new Harness())
+			{
+				AppData app = h.Boot().app_;
+				// Chip models are listed by sort_, equal values keeping the file order.
+				int[] sorted = app.sortChipModels_;
+				Assert.Equal(app.chipModels_.Length, sorted.Length);
+				for (int i = 1; i < sorted.Length; i++)
+				{
+					int a = app.chipModels_[sorted[i - 1]].sort_, b = app.chipModels_[sorted[i]].sort_;
+					Assert.True(a < b || (a == b && sorted[i - 1] < sorted[i]));
+				}
+				// The demand list holds the items of types 2 and 3, in item order.
+				Assert.Equal(new[] { 7, 8, 10, 11 }, app.demandList_);
+				// A terminal file gives the arrival point on its first line and one row of chips a line.
+				Assert.Equal(new[] { 0, 1 }, app.terminalArrivePoints_[1]);
+				Assert.Equal(2, app.terminalChips_[1].Length);
+				Assert.Equal(6, app.terminalChips_[1][0][0].modelId_);
+				Assert.Equal(2, app.terminalChips_[1][1][2].frame_);
+			}
+		}
+
+		[Fact]
 		public void TheLoadingBarReachesFull()
 		{
 			using (Harness h = new Harness())
