@@ -18,7 +18,7 @@ namespace tests
 				save = h.save_;
 				h.main_ = new Main();
 				h.main_.Start();
-				Assert.True(h.WaitFor("游戏启动中"), h.Screen());
+				Assert.True(h.WaitFor("游戏启动中", 3000), h.Screen());
 				Assert.True(h.WaitFor("按B键开始", 3000), h.Screen());
 				Assert.Equal(1, h.server_.regists_);
 				Assert.Equal(30, AppData.GetInstance().sysSave_.ints[6]);
