@@ -1610,6 +1610,7 @@ namespace form
                             chip.SetWorkTime(0);
                         }
                         // 初回行動
+                        formMan_.Pop();
                         if (!apdat_.CheckAlreadyEvent(14))
                         {
                             apdat_.ExecEvent(14, null);
@@ -1621,7 +1622,7 @@ namespace form
                         HideNewIcon(type_);
 
                         // 戻る
-                        return formMan_.Pop();
+                        return true;
                     }
                     else
                     {
