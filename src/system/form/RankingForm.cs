@@ -61,6 +61,24 @@ namespace system.form
         public override bool Init()
         {
             base.Init();
+            SetSoftLabel(AppData.softLabels_[3], string.Empty, null, null);
+
+            return true;
+        }
+
+        public override void Draw(Graphics g)
+        {
+            base.Draw(g);
+            DrawButton(g, 70, 140, 0, AppData.CommaSeparate(apdat_.GetHighScore()), PROC_TYPE_SET_OPEN);
+        }
+
+        public override bool Update()
+        {
+            base.Update();
+            if (apdat_.IsPushSoftLabel(3))
+            {
+                Pop();
+            }
 
             return true;
         }

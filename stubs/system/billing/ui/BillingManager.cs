@@ -19,6 +19,8 @@ namespace system.billing.ui
 
 		public bool CallRestoreFlow(out string message)
 		{
+			// The store's answer takes a moment, as a real restore does.
+			System.Threading.Thread.Sleep(100);
 			message = restored_ ? "购买记录已恢复。" : "没有可恢复的购买记录。";
 			return restored_;
 		}
