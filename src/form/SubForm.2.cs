@@ -501,8 +501,8 @@ namespace form
                         {
                             // 大丈夫ならフォームを出す
                             SubForm form = new SubForm(TYPE_TOUR_SELECT, 0, 20);
-                            // The tour form starts the chosen tour on the ship passed on. This menu
-                            // is popped first, so closing the tour form returns to the screen below.
+                            // The ship is passed on, and this menu is popped before the tour form
+                            // is pushed, so closing the tour form returns to the screen below.
                             form.ship_ = ship_;
                             formMan_.Pop();
                             return formMan_.Push(form);
