@@ -625,7 +625,7 @@ namespace main
 			}
 		}
 
-		private const int SHIP_INTS = 9;
+		private const int SHIP_INTS = 11;
 
 		private SaveRecord SaveShips()
 		{
@@ -634,7 +634,7 @@ namespace main
 			for (int i = 0; i < ships_.Size(); i++)
 			{
 				Ship s = (Ship)ships_.ElementAt(i);
-				int[] v = { s.modelId_, Array.IndexOf(slot, s), s.state_, s.hp_, s.tour_, s.auto_ ? 1 : 0, s.autoCountry_, s.reservedDestory_ ? 1 : 0, s.homeCountry_ };
+				int[] v = { s.modelId_, Array.IndexOf(slot, s), s.state_, s.hp_, s.tour_, s.auto_ ? 1 : 0, s.autoCountry_, s.reservedDestory_ ? 1 : 0, s.homeCountry_, s.tourMode_, s.enemy_ };
 				Array.Copy(v, 0, r.ints, i * SHIP_INTS, SHIP_INTS);
 				r.strs[i] = s.name_;
 			}
@@ -655,6 +655,8 @@ namespace main
 				s.autoCountry_ = r.ints[n + 6];
 				s.reservedDestory_ = r.ints[n + 7] == 1;
 				s.homeCountry_ = r.ints[n + 8];
+				s.tourMode_ = r.ints[n + 9];
+				s.enemy_ = r.ints[n + 10];
 				if (r.ints[n + 1] >= 0)
 				{
 					countries_[0].shipSlot_[r.ints[n + 1]] = s;
