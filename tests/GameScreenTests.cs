@@ -200,10 +200,12 @@ namespace tests
 				h.Press(B);
 				Assert.Equal(-1, Type());
 			}
+			sp.SetMute(0, false);
 			using (Harness h = NewGame(save))
 			{
 				int[] v = h.app_.sysSave_.ints;
 				Assert.Equal(new[] { 1, 1, 0, 5 }, new[] { v[15], v[3], v[4], v[5] });
+				Assert.True(sp.mute_[0] && sp.volume_[1] == 255);
 				SystemMenu(h, 1);
 				h.Press(B);
 				Assert.True(h.Shows("键盘形式 ◀2▶") && h.Shows("BGM模式 ◀关▶") && h.Shows("SE音量 ◀5▶"), h.Screen());

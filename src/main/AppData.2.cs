@@ -344,7 +344,17 @@ namespace main
 			{
 				sysSave_ = null;
 			}
-			return sysSave_ != null;
+			if (sysSave_ == null)
+			{
+				return false;
+			}
+			// The saved volumes (steps 0..5) reach the sound player, as the settings screen sets them.
+			for (int channel = 0; channel < 2; channel++)
+			{
+				SoundPlayer.GetInstance().SetVolume(channel, sysSave_.ints[4 + channel] * 51);
+				SoundPlayer.GetInstance().SetMute(channel, sysSave_.ints[4 + channel] == 0);
+			}
+			return true;
 		}
 
 		public void SaveSystem()
