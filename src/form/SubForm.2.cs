@@ -1609,6 +1609,8 @@ namespace form
                             chip.fukidashiTime_ = 20;
                             chip.SetWorkTime(0);
                         }
+                        // 戻る: before the event, whose form the pop would close otherwise
+                        formMan_.Pop();
                         // 初回行動
                         if (!apdat_.CheckAlreadyEvent(14))
                         {
@@ -1620,8 +1622,7 @@ namespace form
                         // Newアイコンを消去する
                         HideNewIcon(type_);
 
-                        // 戻る
-                        return formMan_.Pop();
+                        return true;
                     }
                     else
                     {

@@ -684,8 +684,8 @@ public partial class SubForm : MyFormBase
 	
 	/// <summary>
 	/// This overload takes the text directly and records the speaker by index instead of name and
-	/// resource. nextIndex_ starts at -1, and the whole text, tabs included, goes to the layout at
-	/// once while textAry_ keeps the split pages.
+	/// resource. nextIndex_ starts at -1, and the text is split in pages at its tabs; the layout
+	/// starts with the first page.
 	/// </summary>
 	public static SubForm MakeTalkForm(int characterIndex, string text, string arg)
 	{
@@ -711,7 +711,7 @@ public partial class SubForm : MyFormBase
 		form.textLay_.SetSpeed(3000);
 		form.textLay_.SetColor(Graphics.GetColorOfRGB(37, 35, 54));
 		form.textLay_.SetLineSpace(4);
-		form.textLay_.SetText(text);
+		form.textLay_.SetText(form.textAry_[0]);
 		// Only debug builds pass -1 to SetTextCheckSize.
 		if(Config.DEBUG)
 		{
