@@ -276,7 +276,7 @@ namespace tests
 					h.Press(DOWN);
 				}
 				Assert.True(a.countries_[0].shipSlot_.All(s => s == null));
-				Assert.False(All(a.ships_).Contains(idle));
+				Assert.DoesNotContain(idle, All(a.ships_));
 				Assert.True(All(a.ships_).Contains(busy) && busy.reservedDestory_ && busy.hp_ == 1);
 			}
 		}
