@@ -86,9 +86,9 @@ namespace tests
 				}
 				Assert.Equal(money - 500, h.app_.save_.lngs[0]);
 				Assert.Equal(9, h.app_.save_.ints[5]);
-				Assert.True(h.Shows("研究所通讯") && h.Shows("1/2"), h.Screen());
+				Assert.True(h.Shows("研究所通讯") && h.Shows("1/2") && h.Shows("请耐心等待。") && !h.Shows("研究完成后，"), h.Screen());
 				h.Press(Harness.RIGHT);
-				Assert.True(h.Shows("2/2"), h.Screen());
+				Assert.True(h.Shows("2/2") && !h.Shows("请耐心等待。") && h.Shows("研究完成后，"), h.Screen());
 				h.Press(Harness.RIGHT);
 				Assert.True(h.Shows("1/2"), h.Screen());
 				h.Press(Harness.LEFT);

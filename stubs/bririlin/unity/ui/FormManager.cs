@@ -51,6 +51,7 @@ namespace bririlin.unity.ui
 		public void DrawAllForms()
 		{
 			graphics_.strings_.Clear();
+			graphics_.ClearClip();
 			graphics_.frame_++;
 			foreach (FormBase form in forms_.ToArray())
 			{

@@ -1,4 +1,4 @@
-// Stand-in for the engine's renderer: draws nothing and records the text each frame draws.
+// Stand-in for the engine's renderer: draws nothing and records the text each frame draws inside the clip.
 using System.Collections.Generic;
 
 namespace bririlin.unity.ui
@@ -10,6 +10,9 @@ namespace bririlin.unity.ui
 		public List<string> strings_ = new List<string>();
 		// The number of the frame being drawn, counted by FormManager.DrawAllForms.
 		public int frame_;
+		// The clip as {y, height}, only its rows count for the text; null = the whole screen.
+		private int[] clip_;
+		private readonly Stack<int[]> clips_ = new Stack<int[]>();
 
 		public static int GetColorOfRGB(int r, int g, int b)
 		{
@@ -24,15 +27,23 @@ namespace bririlin.unity.ui
 		}
 		public void ClipRect(int x, int y, int w, int h, bool push)
 		{
+			if (push)
+			{
+				clips_.Push(clip_);
+			}
+			clip_ = new int[] { y, h };
 		}
 		public void SetClip(int x, int y, int w, int h)
 		{
+			clip_ = new int[] { y, h };
 		}
 		public void ClearClip()
 		{
+			clip_ = null;
 		}
 		public void PopClip()
 		{
+			clip_ = clips_.Count > 0 ? clips_.Pop() : null;
 		}
 		public void SetColor(int color)
 		{
@@ -42,7 +53,10 @@ namespace bririlin.unity.ui
 		}
 		public void DrawString(string text, int x, int y)
 		{
-			strings_.Add(text);
+			if (clip_ == null || (y >= clip_[0] && y < clip_[0] + clip_[1]))
+			{
+				strings_.Add(text);
+			}
 		}
 		public void SetRenderMode(int mode, int alpha, int value)
 		{
