@@ -95,7 +95,8 @@ namespace host
 		{
 			for (int i = 0; i < count && main_.HasForms(); i++)
 			{
-				Canvas.GetInstance().SetKeypadState(keys);
+				// While the text-entry panel is open it has the keys, not the game.
+				Canvas.GetInstance().SetKeypadState(MainPanel.IsOpen() ? 0 : keys);
 				main_.Update();
 				frame_++;
 				List<string> strings = FormManager.GetInstance().graphics_.strings_;
