@@ -1,4 +1,5 @@
 using bririlin.unity.util;
+using java.lang;
 using java.util;
 using main;
 
@@ -30,9 +31,9 @@ namespace game
 				{
 					string[] val = StringUtil.Split(cells[x], "-");
 					MapChip chip = new MapChip(x, y);
-					int id = int.Parse(val[0]);
+					int id = JInteger.ParseInt(val[0]);
 					chip.SetModelId(id <= 0 ? -1 : id);
-					chip.SetFrame(int.Parse(val[1]));
+					chip.SetFrame(JInteger.ParseInt(val[1]));
 					chips_[y][x] = chip;
 				}
 			}
