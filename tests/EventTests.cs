@@ -10,14 +10,6 @@ namespace tests
 {
 	public class EventTests
 	{
-		private static Harness NewGame(string save = null)
-		{
-			Harness h = new Harness(true, save).Boot();
-			h.Press(Harness.B);
-			Assert.True(h.WaitFor("[地图]"), h.Screen());
-			return h;
-		}
-
 		private static FormBase Top()
 		{
 			return FormManager.GetInstance().GetTopForm();
@@ -54,7 +46,7 @@ namespace tests
 		public void TheFirstBuildMenuShowsItsGuideOnceAndNotAgainAfterARestart()
 		{
 			string save;
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				save = h.save_;
 				h.Press(Harness.SOFT1);
@@ -65,7 +57,7 @@ namespace tests
 				h.Press(Harness.B);
 				Assert.True(h.Shows("◀设施▶") && !h.Shows("港口吉祥物"), h.Screen());
 			}
-			using (Harness h = NewGame(save))
+			using (Harness h = Harness.NewGame(save))
 			{
 				h.Press(Harness.SOFT1);
 				h.Press(Harness.B);
@@ -76,7 +68,7 @@ namespace tests
 		[Fact]
 		public void StartingResearchShowsItsNewsOnceAndThePortMenuShowsTheProgressEachTime()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				h.app_.port_.Place(h.app_.terminalChips_[3], 4, 2);
 				long money = h.app_.save_.lngs[0];
@@ -114,7 +106,7 @@ namespace tests
 		[Fact]
 		public void TheCommodityAndWarshipGuidesRunOnceEach()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				foreach (int key in new int[] { Harness.SOFT1, Harness.DOWN, Harness.DOWN, Harness.B })
 				{
@@ -152,7 +144,7 @@ namespace tests
 		[Fact]
 		public void TalkFinishesTheTextThenTurnsThePageThenClosesAndFillsItsArguments()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				FormManager.GetInstance().Push(SubForm.MakeTalkForm(1, "<0>的第一页，字多一些。\t第二页", "甲"));
 				h.Frame();
@@ -178,7 +170,7 @@ namespace tests
 		[Fact]
 		public void DialogButtonsWrapAndReturnTheChoiceTheBackLabelCancelsAndTheWaitFormCloses()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				FormManager fm = FormManager.GetInstance();
 				SubForm d = SubForm.MakeDialog("问", "甲\t乙\t丙");
@@ -224,7 +216,7 @@ namespace tests
 		[Fact]
 		public void TheLastDayOpensTheScoreScreenWhichCountsPagesKeepsTheHighScoreAndRunsTheEnding()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				List<string[]> pages = EndGame(h);
 				Assert.Equal(new string[] { "[Money] 30,000", "[Open Country] 4", "[Eradication of Illegal Ships] 0", "[Profit] 0", "[Total] 30,004", "[Products] 4" }, pages[0]);
@@ -244,7 +236,7 @@ namespace tests
 		[Fact]
 		public void AHighScoreNotBeatenStaysAndOnlyFoundItemsOfTypes0And2AreCompleted()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				h.app_.SetHighScore(99999);
 				h.app_.sysSave_.strs[0] = "甲";

@@ -10,11 +10,11 @@ namespace tests
 	public class GameScreenTests
 	{
 		// A new game from the title, with the first-time guides marked as run so that keys reach the menus.
+		// A new game with every first-time guide already seen.
 		static Harness NewGame(string save = null)
 		{
-			Harness h = new Harness(true, save).Boot();
+			Harness h = Harness.NewGame(save);
 			h.app_.sysSave_.ints[16] = h.app_.sysSave_.ints[17] = -1;
-			h.Press(B);
 			return h;
 		}
 
@@ -24,25 +24,17 @@ namespace tests
 			return f == null ? -1 : f.type_;
 		}
 
-		static void Keys(Harness h, params int[] keys)
-		{
-			foreach (int k in keys)
-			{
-				h.Press(k);
-			}
-		}
-
 		// Main menu → build select (type 6).
 		static void OpenGrid(Harness h)
 		{
-			Keys(h, SOFT1, B);
+			h.Keys(SOFT1, B);
 			Assert.Equal(SubForm.TYPE_BUILD_SELECT, Type());
 		}
 
 		// Main menu → system menu (type 3), its cursor moved down n entries.
 		static void SystemMenu(Harness h, int n)
 		{
-			Keys(h, SOFT1, UP, B);
+			h.Keys(SOFT1, UP, B);
 			Assert.Equal(SubForm.TYPE_SYSTEM_MENU, Type());
 			for (int i = 0; i < n; i++)
 			{
@@ -70,9 +62,9 @@ namespace tests
 				h.Press(B);
 				Assert.Equal(SubForm.TYPE_SAVE_MENU, Type());
 				Assert.True(h.Shows("▶[CONTINUE]") && h.Shows("[NEWGAME]") && h.Shows("[DELETE]"), h.Screen());
-				Keys(h, DOWN, B);
+				h.Keys(DOWN, B);
 				Assert.True(h.Shows("覆盖当前存档"), h.Screen());
-				Keys(h, LEFT, B);
+				h.Keys(LEFT, B);
 				Assert.Same(h.app_.frmGame_, FormManager.GetInstance().GetTopForm());
 				Assert.True(h.Shows("30,000 G") && h.Shows("第1年1月1日"), h.Screen());
 				Assert.True(h.app_.port_.GetChip(3, 1).IsEmpty());
@@ -96,7 +88,7 @@ namespace tests
 				h.Press(B);
 				Assert.Equal(SubForm.TYPE_STOCK_LIST, Type());
 				Assert.True(h.Shows("▶木椅 10个"), h.Screen());
-				Keys(h, BACK, BACK, SOFT2);
+				h.Keys(BACK, BACK, SOFT2);
 				Assert.Equal("返回", a.frmGame_.softLabel_[1]);
 				h.Press(BACK);
 				Assert.Equal("地图", a.frmGame_.softLabel_[1]);
@@ -104,7 +96,7 @@ namespace tests
 				ship.name_ = "海鸥1";
 				a.countries_[0].shipSlot_[0] = ship;
 				a.ships_.AddElement(ship);
-				Keys(h, DOWN, DOWN, DOWN, DOWN, DOWN, DOWN, B);
+				h.Keys(DOWN, DOWN, DOWN, DOWN, DOWN, DOWN, B);
 				Assert.Equal(SubForm.TYPE_SHIP_MENU, Type());
 				Assert.True(h.Shows("海鸥1"), h.Screen());
 				h.Press(BACK);
@@ -121,13 +113,13 @@ namespace tests
 			{
 				AppData a = h.app_;
 				OpenGrid(h);
-				Keys(h, RIGHT, B);
+				h.Keys(RIGHT, B);
 				Assert.True(h.Shows("建设模式 杂货店"), h.Screen());
 				h.Press(B);
 				Assert.True(h.Shows("这里不能建设"), h.Screen());
 				h.Press(0, 60);
 				Assert.False(h.Shows("这里不能建设"), h.Screen());
-				Keys(h, RIGHT, RIGHT, RIGHT, DOWN, B);
+				h.Keys(RIGHT, RIGHT, RIGHT, DOWN, B);
 				Assert.Equal(30000 - 650, a.save_.lngs[0]);
 				Assert.True(a.port_.IsExistChip(42));
 				Assert.True(h.Shows("29,350 G") && h.Shows("服装店"), h.Screen());
@@ -136,7 +128,7 @@ namespace tests
 				{
 					h.Press(DOWN);
 				}
-				Keys(h, B, B);
+				h.Keys(B, B);
 				Assert.False(a.port_.IsExistChip(42));
 				a.save_.lngs[0] = 100;
 				OpenGrid(h);
@@ -156,7 +148,7 @@ namespace tests
 				save = h.save_;
 				h.app_.save_.lngs[0] = 12345;
 				h.app_.port_.chips_[1][3].SetModelId(42);
-				Keys(h, SOFT1, SOFT1);
+				h.Keys(SOFT1, SOFT1);
 				Assert.Equal(SubForm.TYPE_SAVE, Type());
 				Assert.True(h.Shows("游戏保存完毕"), h.Screen());
 				h.Press(B);
@@ -171,7 +163,7 @@ namespace tests
 			}
 			using (Harness h = new Harness(true, save).Boot())
 			{
-				Keys(h, B, B);
+				h.Keys(B, B);
 				Assert.True(h.Shows("777 G"), h.Screen());
 				Assert.Equal(42, h.app_.port_.GetChip(3, 1).modelId_);
 			}
@@ -188,13 +180,13 @@ namespace tests
 				SystemMenu(h, 1);
 				h.Press(B);
 				Assert.Equal(SubForm.TYPE_CONFIG, Type());
-				Keys(h, RIGHT, DOWN, RIGHT, DOWN, LEFT);
+				h.Keys(RIGHT, DOWN, RIGHT, DOWN, LEFT);
 				Assert.Equal(102, sp.volume_[0]);
 				Assert.False(sp.mute_[0]);
-				Keys(h, LEFT, LEFT);
+				h.Keys(LEFT, LEFT);
 				Assert.Equal(0, sp.volume_[0]);
 				Assert.True(sp.mute_[0]);
-				Keys(h, DOWN, RIGHT, RIGHT);
+				h.Keys(DOWN, RIGHT, RIGHT);
 				Assert.Equal(255, sp.volume_[1]);
 				Assert.False(sp.mute_[1]);
 				h.Press(B);
@@ -223,7 +215,7 @@ namespace tests
 				Assert.True(h.Shows("【港口】") && h.Shows("1/3"), h.Screen());
 				h.Press(RIGHT);
 				Assert.True(h.Shows("【船舶】") && h.Shows("2/3"), h.Screen());
-				Keys(h, LEFT, LEFT);
+				h.Keys(LEFT, LEFT);
 				Assert.True(h.Shows("【贸易】") && h.Shows("3/3"), h.Screen());
 				h.Press(BACK);
 				Assert.Equal(-1, Type());
@@ -240,7 +232,7 @@ namespace tests
 				Assert.True(h.Shows("结束游戏"), h.Screen());
 				h.Press(B);
 				Assert.Equal(SubForm.TYPE_SYSTEM_MENU, Type());
-				Keys(h, B, LEFT, B);
+				h.Keys(B, LEFT, B);
 				Assert.False(h.main_.HasForms());
 			}
 		}
@@ -251,14 +243,14 @@ namespace tests
 			string save = SaveOne(5);
 			using (Harness h = new Harness(true, save).Boot())
 			{
-				Keys(h, B, DOWN, B, B);
+				h.Keys(B, DOWN, B, B);
 				Assert.Equal(SubForm.TYPE_SAVE_MENU, Type());
 				h.Press(BACK);
 				Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
 				Assert.True(h.app_.HasSaveGame());
-				Keys(h, B, DOWN, DOWN, B);
+				h.Keys(B, DOWN, DOWN, B);
 				Assert.True(h.Shows("删除当前存档"), h.Screen());
-				Keys(h, LEFT, B);
+				h.Keys(LEFT, B);
 				Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
 				Assert.False(h.app_.HasSaveGame());
 				h.Press(B);
@@ -273,18 +265,18 @@ namespace tests
 			{
 				OpenGrid(h);
 				Assert.True(h.Shows("◀设施▶") && h.Shows("▶杂货店 600G") && h.Shows("▼") && !h.Shows("▲"), h.Screen());
-				Keys(h, DOWN, DOWN, DOWN, DOWN, DOWN);
+				h.Keys(DOWN, DOWN, DOWN, DOWN, DOWN);
 				Assert.True(h.Shows("▶乐器店 1,100G") && h.Shows("▲") && !h.Shows("杂货店 600G"), h.Screen());
 				for (int i = 0; i < 20; i++)
 				{
 					h.Press(DOWN);
 				}
 				Assert.True(h.Shows("▶拆除") && !h.Shows("▼"), h.Screen());
-				Keys(h, RIGHT, RIGHT);
+				h.Keys(RIGHT, RIGHT);
 				Assert.True(h.Shows("◀码头▶") && h.Shows("▶货运码头 3,000G") && !h.Shows("▲"), h.Screen());
 				h.Press(LEFT);
 				Assert.True(h.Shows("◀设施▶") && h.Shows("▶服装店 650G"), h.Screen());
-				Keys(h, LEFT, LEFT, DOWN, DOWN, B);
+				h.Keys(LEFT, LEFT, DOWN, DOWN, B);
 				Assert.True(h.Shows("◀码头▶"), h.Screen());
 				Assert.Equal(SubForm.TYPE_BUILD_SELECT, Type());
 				h.Press(BACK);
@@ -300,7 +292,7 @@ namespace tests
 				AppData a = h.app_;
 				a.save_.lngs[0] = 8000;
 				OpenGrid(h);
-				Keys(h, LEFT, B, RIGHT, RIGHT, RIGHT, DOWN, B);
+				h.Keys(LEFT, B, RIGHT, RIGHT, RIGHT, DOWN, B);
 				Assert.Equal(0, a.save_.lngs[0]);
 				Assert.Equal(new[] { 29, 9, 8, 8 }, new[] { a.port_.GetChip(3, 1).modelId_, a.port_.GetChip(4, 1).modelId_,
 					a.port_.GetChip(3, 2).modelId_, a.port_.GetChip(4, 2).modelId_ });
@@ -375,7 +367,7 @@ namespace tests
 					}
 					Assert.Equal(start, v[index[r]]);
 					Assert.Equal(System.Linq.Enumerable.Range(0, range[r]), seen);
-					Keys(h, LEFT);
+					h.Keys(LEFT);
 					Assert.Equal((start + range[r] - 1) % range[r], v[index[r]]);
 					h.Press(DOWN);
 				}

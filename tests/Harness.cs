@@ -48,6 +48,17 @@ namespace tests
 			return this;
 		}
 
+		// Boots to the title and starts a new game.
+		public static Harness NewGame(string save = null)
+		{
+			Harness h = new Harness(true, save).Boot();
+			// A panel a failed test left open is answered.
+			panel.MainPanel.Answer(null);
+			h.Press(B);
+			Assert.True(h.WaitFor("[地图]"), h.Screen());
+			return h;
+		}
+
 		public List<string> Frame(int keys = 0)
 		{
 			Canvas.GetInstance().SetKeypadState(keys);
@@ -63,6 +74,14 @@ namespace tests
 			for (int i = 0; i < after; i++)
 			{
 				Frame();
+			}
+		}
+
+		public void Keys(params int[] keys)
+		{
+			foreach (int k in keys)
+			{
+				Press(k);
 			}
 		}
 

@@ -10,16 +10,6 @@ namespace tests
 	{
 		private const int B = Harness.B, UP = Harness.UP, DOWN = Harness.DOWN, LEFT = Harness.LEFT, RIGHT = Harness.RIGHT;
 
-		private static Harness NewGame()
-		{
-			Harness h = new Harness().Boot();
-			// A panel a failed test left open is answered.
-			MainPanel.Answer(null);
-			h.Press(B);
-			Assert.True(h.WaitFor("[地图]"), h.Screen());
-			return h;
-		}
-
 		// Main menu → INFO → SHIP: the slot list (type 27).
 		private static void OpenSlots(Harness h)
 		{
@@ -59,7 +49,7 @@ namespace tests
 		[Fact]
 		public void ABoughtShipFillsItsSlotAndItsScreenSendsItOnATourOnlyWithAPassengerCentre()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				OpenSlots(h);
 				h.Press(B);
@@ -95,7 +85,7 @@ namespace tests
 		[Fact]
 		public void AWarshipsPatrolPicksAnEnemyOnTheMap()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				Ship ship = Give(h, 2, 0);
 				OpenSlots(h);
@@ -116,7 +106,7 @@ namespace tests
 		[Fact]
 		public void TheShipMenusTourReachesTheShip()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				Ship ship = Give(h, 1, 0);
 				h.app_.port_.chips_[4][5].modelId_ = 26;
@@ -137,7 +127,7 @@ namespace tests
 		[Fact]
 		public void MapModeShowsACountryAndAnEnemyAndOpensTheMapMenuForEach()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				h.Press(Harness.SOFT2);
 				Hold(h, RIGHT, 10);
@@ -157,7 +147,7 @@ namespace tests
 		[Fact]
 		public void TheNearestObjectWithinTwentyPixelsIsSelectedAndACountryWinsATie()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				AppData a = h.app_;
 				// Country 0 lies at (120,110) on the map, (120,130) on the screen.
@@ -178,7 +168,7 @@ namespace tests
 		[Fact]
 		public void TheCountryPanelsFiguresFollowItsEnterprisesVisitorsAndWorkers()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				AppData a = h.app_;
 				Country c = a.countries_[1];
@@ -215,7 +205,7 @@ namespace tests
 		[Fact]
 		public void DeparturesFromTheMapMenuNeedAnIdleShipAndItsFacility()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				AppData a = h.app_;
 				a.sysSave_.ints[16] |= 1 << 12;
@@ -256,7 +246,7 @@ namespace tests
 		[Fact]
 		public void DiscardingRemovesAnIdleShipAndOnlyFreesTheSlotOfABusyOne()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				AppData a = h.app_;
 				Ship idle = Give(h, 1, 0);
@@ -284,7 +274,7 @@ namespace tests
 		[Fact]
 		public void BuyingIsRefusedWithTooLittleMoneyOrNothingFound()
 		{
-			using (Harness h = NewGame())
+			using (Harness h = Harness.NewGame())
 			{
 				AppData a = h.app_;
 				a.save_.lngs[0] = 2999;
