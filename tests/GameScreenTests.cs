@@ -116,7 +116,7 @@ namespace tests
 				h.Keys(RIGHT, B);
 				Assert.True(h.Shows("建设模式 杂货店"), h.Screen());
 				h.Press(B);
-				Assert.True(h.Shows("这里不能建设"), h.Screen());
+				Assert.True(h.Shows("这里不能建设") && h.Shows("[返回]"), h.Screen());
 				h.Press(0, 60);
 				Assert.False(h.Shows("这里不能建设"), h.Screen());
 				h.Keys(RIGHT, RIGHT, RIGHT, DOWN, B);
@@ -201,6 +201,31 @@ namespace tests
 				SystemMenu(h, 1);
 				h.Press(B);
 				Assert.True(h.Shows("键盘形式 ◀2▶") && h.Shows("BGM模式 ◀关▶") && h.Shows("SE音量 ◀5▶"), h.Screen());
+			}
+		}
+
+		[Fact]
+		public void KeypadStyleTwoClosesTheWholeMenuChainAndStaysSetAfterARestart()
+		{
+			string save;
+			using (Harness h = NewGame())
+			{
+				save = h.save_;
+				OpenGrid(h);
+				h.Press(SOFT2);
+				Assert.Equal(SubForm.TYPE_MAIN_MENU, Type());
+				h.Press(SOFT2);
+				SystemMenu(h, 1);
+				h.Keys(B, RIGHT, B);
+				OpenGrid(h);
+				h.Press(SOFT2);
+				Assert.Same(h.app_.frmGame_, FormManager.GetInstance().GetTopForm());
+			}
+			using (Harness h = NewGame(save))
+			{
+				OpenGrid(h);
+				h.Press(SOFT2);
+				Assert.Same(h.app_.frmGame_, FormManager.GetInstance().GetTopForm());
 			}
 		}
 

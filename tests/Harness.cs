@@ -37,6 +37,7 @@ namespace tests
 			Config.NUMB_SERVER = startServer ? server_.Start(0, Records, null) : "http://127.0.0.1:1/";
 			Console.SetOut(out_);
 			Dialog.answer_ = null;
+			surface.GamePad.GetInstance().mode_ = 0;
 		}
 
 		public Harness Boot()

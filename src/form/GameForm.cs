@@ -280,6 +280,7 @@ namespace form
 				DrawPort(g);
 			}
 			apdat_.DrawPopupMessage(g, VIEW_Y + VIEW_H, VIEW_X, VIEW_Y, VIEW_W, VIEW_H);
+			g.ClearClip();
 		}
 		private void DrawPort(Graphics g)
 		{

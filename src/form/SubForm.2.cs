@@ -1094,6 +1094,7 @@ namespace form
                     if (select_ == 0)
                     {
                         apdat_.sysSave_.ints[15] = selects[select_];
+                        GamePad.GetInstance().mode_ = selects[select_];
                     }
                     else if (select_ == 1)
                     {

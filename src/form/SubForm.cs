@@ -1016,9 +1016,16 @@ public partial class SubForm : MyFormBase
 		return null;
 	}
 
+	// The menu forms under this one close, and this one too when it is a menu; the build grid stays on top
+	// for its caller's Pop.
 	public void RemoveAllMenuForms()
 	{
-		while (formMan_.GetTopForm() is SubForm)
+		bririlin.unity.form.FormBase below;
+		while ((below = formMan_.GetForm(formMan_.Count() - 2)) is SubForm)
+		{
+			formMan_.RemoveForm(below);
+		}
+		if (menus_ != null)
 		{
 			formMan_.Pop();
 		}

@@ -348,7 +348,9 @@ namespace main
 			{
 				return false;
 			}
-			// The saved volumes (steps 0..5) reach the sound player, as the settings screen sets them.
+			// The saved keypad style and volumes (steps 0..5) reach the pad and the sound player, as the settings
+			// screen sets them.
+			surface.GamePad.GetInstance().mode_ = sysSave_.ints[15];
 			for (int channel = 0; channel < 2; channel++)
 			{
 				SoundPlayer.GetInstance().SetVolume(channel, sysSave_.ints[4 + channel] * 51);

@@ -1,6 +1,6 @@
 namespace surface
 {
-	// The on-screen pad's settings; mode_ 0 is the only mode here.
+	// The on-screen pad's settings; mode_ is the keypad style of the system save (ints[15]).
 	public class GamePad
 	{
 		private static GamePad instance_;

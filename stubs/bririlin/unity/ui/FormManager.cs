@@ -77,6 +77,16 @@ namespace bririlin.unity.ui
 			}
 			return Push(form);
 		}
+		public FormBase GetForm(int index)
+		{
+			return index < 0 || index >= forms_.Count ? null : forms_[index];
+		}
+		// A form under the top closes; the top stays current.
+		public bool RemoveForm(FormBase form)
+		{
+			form.Finish();
+			return forms_.Remove(form);
+		}
 		public FormBase GetTopForm()
 		{
 			return forms_.Count == 0 ? null : forms_[forms_.Count - 1];
