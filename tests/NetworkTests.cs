@@ -197,6 +197,8 @@ namespace tests
 					h.Press(Harness.B);
 					Assert.False(h.Shows("发生服务器错误。"), c.code + "\n" + h.Screen());
 				}
+				// No submission now, so the reply left by the failed "enc 4" step opens nothing.
+				RankingForm.DoProcRanking(RankingForm.PROC_TYPE_SET_VIEW, "0", "0");
 				Assert.DoesNotContain("browser:", h.out_.ToString());
 			}
 			finally

@@ -467,22 +467,28 @@ namespace form
 			// The counter resumes from the progress already saved: two steps per completed file
 			// plus the records kept.
 			loadCnt_ = apdat_.sysSave_.ints[2] * 2 + rs.GetNumRecords();
-			for (int cnt = apdat_.sysSave_.ints[2]; cnt < fnames.Length; cnt++)
+			try
 			{
-				byte[][] bs = apdat_.PhpDlFile(null, fnames[cnt]);
-				loadCnt_++;
-				for (int cnt2 = 0; cnt2 < bs.Length; cnt2++)
+				for (int cnt = apdat_.sysSave_.ints[2]; cnt < fnames.Length; cnt++)
 				{
-					rs.AddRecord(bs[cnt2]);
+					byte[][] bs = apdat_.PhpDlFile(null, fnames[cnt]);
 					loadCnt_++;
+					for (int cnt2 = 0; cnt2 < bs.Length; cnt2++)
+					{
+						rs.AddRecord(bs[cnt2]);
+						loadCnt_++;
+					}
+					loadCnt_++;
+					// The file index is saved after each file, so an interrupted download resumes at
+					// the next unfinished file.
+					apdat_.sysSave_.ints[2]++;
+					apdat_.SaveSystem();
 				}
-				loadCnt_++;
-				// The file index is saved after each file, so an interrupted download resumes at
-				// the next unfinished file.
-				apdat_.sysSave_.ints[2]++;
-				apdat_.SaveSystem();
 			}
-			rs.CloseRecordStore();
+			finally
+			{
+				rs.CloseRecordStore();
+			}
 			// Bit 1 of ints[1] is set only after every file has been stored.
 			apdat_.sysSave_.ints[1] = BitUtil.On(apdat_.sysSave_.ints[1], 1);
 			apdat_.SaveSystem();

@@ -278,6 +278,7 @@ namespace system.form
         /// </summary>
         private System.Collections.IEnumerator SetAndViewRankData(string value, string type, string pid)
         {
+            ret_ = string.Empty;
             if (!LoginForm.IsLogined())
             {
                 yield break;
@@ -290,8 +291,7 @@ namespace system.form
                 }
             }
             
-            // ret_ is static, so a reply left over from an earlier submission would also pass this
-            // check. It is cleared only after the browser is opened.
+            // ret_ is static; it was cleared above, so only this call's reply passes this check.
             if (string.Empty != ret_)
             {
                 ret_ += "#" + value;
@@ -316,14 +316,14 @@ namespace system.form
         }
 
         /// <summary>
-        /// Unlike SetAndViewRankData, this does not wait: the submission and the page opening run
-        /// at the same time, so the page may show the ranking before the new score has arrived.
+        /// The page is opened after the submission has finished, as both read the one server
+        /// result slot.
         /// </summary>
         public System.Collections.IEnumerator SetAndOpenRankData(string value, string type, string pid)
         {
             if (LoginForm.IsLogined() && "0" != value && string.Empty != value)
             {
-                main_.StartCoroutine(SetRankData(value, type, pid));
+                yield return main_.StartCoroutine(SetRankData(value, type, pid));
             }
 
             main_.StartCoroutine(OpenRankPage(type, pid));
