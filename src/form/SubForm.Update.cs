@@ -109,7 +109,7 @@ namespace form
                             form.commoditySlot_ = menuInSelect_;
                             return formMan_.Push(form);
                         }
-                        else if (apdat_.IsPushSoftLabel(TYPE_NO_MYMENU) || menuPlantFlg_)
+                        else if (apdat_.IsPushSoftLabel(23) || menuPlantFlg_)
                         {
                             // 取引する／しない
                             int[] commoditySlot = apdat_.commoditySlot_[menuInSelect_];
@@ -204,14 +204,14 @@ namespace form
                         else if (type == 21)
                         {
                             // 右メニュー「港」
-                            formMan_.Push(new SubForm(TYPE_PORT_MENU, x_ + 54, y_ + TYPE_TRADE * select_));
+                            formMan_.Push(new SubForm(TYPE_PORT_MENU, x_ + 54, y_ + 29 * select_));
                         }
                         else if (type == 9)
                         {
                             // 右メニュー「物流」
                             menuIn_ = true; menuInSelect_ = 0;
                             int[] soft = softLabels_[type_];
-                            SetSoftLabel(main.AppData.softLabels_[TYPE_NO_MYMENU], main.AppData.softLabels_[soft[1]], null, null);
+                            SetSoftLabel(main.AppData.softLabels_[23], main.AppData.softLabels_[soft[1]], null, null);
                         }
                         else if (type == 14)
                         {
@@ -416,7 +416,7 @@ namespace form
                             }
                             return formMan_.Push(MakeDialog(msg));
                         }
-                        else if (!apdat_.port_.IsExistChip(TYPE_RESEARCH_SELECT))
+                        else if (!apdat_.port_.IsExistChip(26))
                         {
                             // 旅客ターミナルがない
                             return formMan_.Push(MakeDialog(LT("要想进行观光的话\n请先建造旅客中心")));
@@ -487,7 +487,7 @@ namespace form
                     else if (type == 11)
                     {
                         // 観光旅行
-                        if (!apdat_.port_.IsExistChip(TYPE_RESEARCH_SELECT))
+                        if (!apdat_.port_.IsExistChip(26))
                         {
                             // 旅客とーみなるがない
                             return formMan_.Push(MakeDialog(LT("要进行观光旅行\n需要有旅客中心")));
@@ -919,7 +919,7 @@ namespace form
                         return formMan_.Pop();
                     }
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_ENDING;
+                main.AppData.ERR_FORM_LINE = 22;
                 // ---------------
             }
             else if (type_ == 10)
@@ -927,7 +927,7 @@ namespace form
                 // 持ってる船リスト
                 // ---------------
                 apdat_.resCom_.seb[1].Frame();
-                main.AppData.ERR_FORM_LINE = TYPE_NO_MYMENU;
+                main.AppData.ERR_FORM_LINE = 23;
                 if (shipList_.Length != 0)
                 {
                     if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
@@ -964,7 +964,7 @@ namespace form
                     ship_ = null;
                     return formMan_.Pop();
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_COMMODITY_SELECT;
+                main.AppData.ERR_FORM_LINE = 24;
                 // ---------------
             }
             else if (type_ == 13)
@@ -1269,7 +1269,7 @@ namespace form
                 // 材料売買
                 // ---------------
                 frame_ = (frame_ + 1) % 20;
-                main.AppData.ERR_FORM_LINE = TYPE_TOUR_SELECT;
+                main.AppData.ERR_FORM_LINE = 25;
                 Item item = apdat_.items_[materialList_[selectMaterial_]];
                 Country country = apdat_.countries_[apdat_.materialCountry_[item.id_]];
                 // materialConfig_ holds three values per material: the mode, the minimum and the
@@ -1383,7 +1383,7 @@ namespace form
                 {
                     return formMan_.Pop();
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_RESEARCH_SELECT;
+                main.AppData.ERR_FORM_LINE = 26;
                 // ---------------
 
             }
@@ -1428,9 +1428,9 @@ namespace form
                         int eventTargetId = 2;
                         // Only a strictly higher total replaces the stored high score. The player
                         // name is saved with it, and event 1 runs in place of event 2.
-                        if (apdat_.GetHighScore() < edPoints_[7])
+                        if (apdat_.GetHighScore() < edPoints_[POINT_TOTAL2])
                         {
-                            apdat_.SetHighScore(edPoints_[7]);
+                            apdat_.SetHighScore(edPoints_[POINT_TOTAL2]);
                             apdat_.sysSave_.strs[0] = apdat_.save_.strs[0];
                             eventTargetId = 1;
                         }
@@ -1454,7 +1454,7 @@ namespace form
                         }
                         apdat_.SaveSystem();
                         formMan_.Pop();
-                        apdat_.ExecEvent(eventTargetId, apdat_.save_.strs[0] + "\t" + main.AppData.CommaSeparate(edPoints_[7]));
+                        apdat_.ExecEvent(eventTargetId, apdat_.save_.strs[0] + "\t" + main.AppData.CommaSeparate(edPoints_[POINT_TOTAL2]));
                     }
                 }
                 // ---------------
@@ -1463,7 +1463,7 @@ namespace form
             {
                 // 商品選択画面
                 // ---------------
-                main.AppData.ERR_FORM_LINE = TYPE_SHIP_SLOT;
+                main.AppData.ERR_FORM_LINE = 27;
                 // 選択していた場合は主画面に戻る
                 if (dialog_ != null)
                 {
@@ -1476,7 +1476,7 @@ namespace form
                     }
                     dialog_ = null;
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_PORT_INFO;
+                main.AppData.ERR_FORM_LINE = 28;
 
                 apdat_.resCom_.seb[1].Frame();
                 if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
@@ -1541,7 +1541,7 @@ namespace form
                     SetSoftLabel(main.AppData.softLabels_[CSORTSOFT[(commoditySort_ + 1) % 3]], main.AppData.softLabels_[soft[1]], null, null);
                 }
 
-                main.AppData.ERR_FORM_LINE = TYPE_TRADE;
+                main.AppData.ERR_FORM_LINE = 29;
 
                 // スクロールアジャスト
                 if (select_ >= scrollValue_ + 5) // 5行表示
@@ -1583,14 +1583,14 @@ namespace form
                     return formMan_.Pop();
                 }
 
-                main.AppData.ERR_FORM_LINE = TYPE_ENTERPRISE;
+                main.AppData.ERR_FORM_LINE = 30;
                 // ---------------
             }
             else if (type_ == TYPE_RESEARCH_SELECT)
             {
                 // 研究選択画面
                 // ---------------
-                main.AppData.ERR_FORM_LINE = TYPE_SHIP;
+                main.AppData.ERR_FORM_LINE = 31;
                 if (dialog_ != null)
                 {
                     if (dialog_.result_ == 0)
@@ -1696,7 +1696,7 @@ namespace form
                 // 持ってる船画面
                 // ---------------
                 apdat_.resCom_.seb[1].Frame();
-                main.AppData.ERR_FORM_LINE = TYPE_ENEMY_SELECT;
+                main.AppData.ERR_FORM_LINE = 32;
                 Ship[] shipSlot = apdat_.countries_[0].shipSlot_;
 
                 // 上下
@@ -1783,7 +1783,7 @@ namespace form
             {
                 // 港
                 // ---------------
-                main.AppData.ERR_FORM_LINE = TYPE_SAVE_MENU;
+                main.AppData.ERR_FORM_LINE = 33;
                 int selectMax = 1;
                 // 上下
                 if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
@@ -1947,7 +1947,7 @@ namespace form
                 {
                     buttonTour = -1;
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_PORT_MENU;
+                main.AppData.ERR_FORM_LINE = 34;
                 // ダイアログ
                 if (dialog_ != null)
                 {
@@ -2034,7 +2034,7 @@ namespace form
                         ship.autoCountry_ = result;
                     }
                 }
-                main.AppData.ERR_FORM_LINE = TYPE_AUTO_IMPORT;
+                main.AppData.ERR_FORM_LINE = 35;
                 // 選択
                 if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
                 {
@@ -2071,7 +2071,7 @@ namespace form
                         if (ship.IsPassengerShip())
                         {
                             // 旅客船の自動観光
-                            dialog_ = new SubForm(TYPE_AUTO_TOUR, 0, TYPE_ENTERPRISE);
+                            dialog_ = new SubForm(TYPE_AUTO_TOUR, 0, 30);
                             dialog_.autoTour_ = ship.auto_;
                             dialog_.autoCountry_ = ship.autoCountry_;
                             return formMan_.Push(dialog_);
@@ -2089,7 +2089,7 @@ namespace form
                     if (canvas_.CheckKeyPulse(Canvas.KEY_B))
                     {
                         // 条件チェック
-                        if (!apdat_.port_.IsExistChip(TYPE_RESEARCH_SELECT))
+                        if (!apdat_.port_.IsExistChip(26))
                         {
                             return formMan_.Push(MakeDialog(LT("要进行观光旅行\n需要有旅客中心")));
                         }
@@ -2121,7 +2121,7 @@ namespace form
             {
                 // 海賊討伐
                 // ---------------
-                main.AppData.ERR_FORM_LINE = TYPE_AUTO_TOUR;
+                main.AppData.ERR_FORM_LINE = 36;
                 // ダイアログ
                 if (dialog_ != null)
                 {
@@ -2204,11 +2204,11 @@ namespace form
                         if (apdat_.save_.ints[5] != -1)
                         {
                             // 研究中なら進捗を表示
-                            apdat_.ExecEvent(TYPE_AUTO_TOUR, apdat_.items_[apdat_.save_.ints[5]].name_ + "\t" + apdat_.GetResearchRatio());
+                            apdat_.ExecEvent(36, apdat_.items_[apdat_.save_.ints[5]].name_ + "\t" + apdat_.GetResearchRatio());
                         }
                         else
                         {
-                            if (!apdat_.port_.IsExistChip(TYPE_TRADE))
+                            if (!apdat_.port_.IsExistChip(29))
                             {
                                 // 研究所がない
                                 return formMan_.Push(MakeDialog(LT("要研究的话\n请先建造研究所")));

@@ -587,7 +587,7 @@ public partial class SubForm : MyFormBase
 		y_ = 0;
 		select_ = 0;
 		textLay_ = new TextLayout();
-		textLay_SetPos(TYPE_SAVE_MENU, 105);
+		textLay_SetPos(33, 105);
 		textLay_.SetSize((float)173, (float)38);
 		textLay_.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 		textLay_.SetLineSpace(6);
@@ -673,7 +673,7 @@ public partial class SubForm : MyFormBase
 		JSystem.Arraycopy(list, 1, form.textAry_, 0, list.Length - 1);
 		form.textIdx_ = 0;
 		form.textLay_ = new TextLayout();
-		form.textLay_SetPos(TYPE_SHIP, 90);
+		form.textLay_SetPos(31, 90);
 		form.textLay_.SetSize((float)182, (float)60);
 		form.textLay_.SetSpeed(3000);
 		form.textLay_.SetColor(Graphics.GetColorOfRGB(60, 100, 200));

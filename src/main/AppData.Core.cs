@@ -43,7 +43,6 @@ namespace main
 		public const int MAPVIEW_WIDTH = 240;
 		public const int MAPVIEW_HEIGHT = 220;
 		public const int RESCOM_SEB_STRENGTH = 40;
-		public const int EVENT_NOLINK_CTERMINAL_MSTORE = 96;
 		private const int RESCOM_SEB_ICON = 3;
 		private const int RESCOM_SEB_NUMBER = 4;
 		private const int MATERIALS = 5;

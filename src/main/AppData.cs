@@ -769,7 +769,7 @@ namespace main
 			else
 			{
 				resMap_.seb[9].DrawFrame(g,144,mapViewY+164+15,resMap_.img,infoType);
-				DrawTextLayout(g,name,153,mapViewY+167,EVENT_NOLINK_CTERMINAL_MSTORE,12,Graphics.GetColorOfRGB(248,248,248),12,12*2+8);
+				DrawTextLayout(g,name,153,mapViewY+167,96,12,Graphics.GetColorOfRGB(248,248,248),12,12*2+8);
 			}
 		}
 		
@@ -819,7 +819,7 @@ namespace main
 			}
 			for(int st=0;st<120;st+=25+5)
 			{
-				resCountry_.seb[2].DrawFrame(g,x+st,y+RESCOM_SEB_STRENGTH,resCountry_.img,country.id_);
+				resCountry_.seb[2].DrawFrame(g,x+st,y+40,resCountry_.img,country.id_);
 			}
 			resCountry_.seb[1].DrawFrame(g,x,y+50,resCountry_.img,country.id_);
 			for(int i=0;i<mapModeCountryObjects_.Size();i++)
