@@ -32,7 +32,7 @@ namespace form
             // how far the current frame got.
             main.AppData.ERR_FORM_LINE = 0;
 
-            if (type_ == 1 || type_ == TYPE_NO_MYMENU)
+            if (type_ == TYPE_DIALOG || type_ == TYPE_NO_MYMENU)
             {
                 // メッセージ枠
                 // ---------------
@@ -70,7 +70,7 @@ namespace form
                 }
                 main.AppData.ERR_FORM_LINE = 1;
             }
-            else if (type_ == 2)
+            else if (type_ == TYPE_MAIN_MENU)
             {
                 // 陸地右メニューの時
                 // ---------------
@@ -79,7 +79,7 @@ namespace form
                     main.AppData.ERR_FORM_LINE = 2;
 
                     // メニューの中
-                    if (menus_[select_][0] == 9)
+                    if (menus_[select_][0] == MENU_PLANT)
                     {
                         // 商品を追加するメニュー
                         int menuMax = main.AppData.ClampMax(apdat_.save_.ints[13], apdat_.save_.ints[13]);
@@ -125,7 +125,7 @@ namespace form
                             menuPlantFlg_ = false;
                         }
                     }
-                    else if (menus_[select_][0] == 14)
+                    else if (menus_[select_][0] == MENU_MATERIAL)
                     {
                         // 材料輸入
                         int menuMax2 = materialList_.Length;
@@ -141,7 +141,7 @@ namespace form
                         {
                             int materialId = materialList_[menuInSelect_];
                             Country materialCountry = apdat_.countries_[apdat_.materialCountry_[materialId]];
-                            SubForm form = new SubForm(19, 0, 10);
+                            SubForm form = new SubForm(TYPE_MATERIAL, 0, 10);
                             java.util.Vector materialList2 = new java.util.Vector();
                             // This lists only the materials that have been found, in id order.
                             // selectMaterial_ becomes the position of the chosen material in that
@@ -187,10 +187,10 @@ namespace form
                     if (menu != null)
                     {
                         int type = menu[0]; int subselect = menu[1];
-                        if (type == 0)
+                        if (type == MENU_BUILD)
                         {
                             // 目安箱
-                            SubForm form = new SubForm(6, 0, 0);
+                            SubForm form = new SubForm(TYPE_BUILD_SELECT, 0, 0);
                             // The suggestion-box form hides itself once another form becomes
                             // active.
                             form.untilActiveHide_ = true;
@@ -201,40 +201,40 @@ namespace form
                                 return apdat_.ExecEvent(6, null);
                             }
                         }
-                        else if (type == 21)
+                        else if (type == MENU_INFO)
                         {
                             // 右メニュー「港」
                             formMan_.Push(new SubForm(TYPE_PORT_MENU, x_ + 54, y_ + 29 * select_));
                         }
-                        else if (type == 9)
+                        else if (type == MENU_PLANT)
                         {
                             // 右メニュー「物流」
                             menuIn_ = true; menuInSelect_ = 0;
                             int[] soft = softLabels_[type_];
                             SetSoftLabel(main.AppData.softLabels_[23], main.AppData.softLabels_[soft[1]], null, null);
                         }
-                        else if (type == 14)
+                        else if (type == MENU_MATERIAL)
                         {
                             // 右メニュー「材料」
                             menuIn_ = true; menuInSelect_ = 0;
                             int[] soft = softLabels_[type_];
                             SetSoftLabel(main.AppData.softLabels_[0], main.AppData.softLabels_[soft[1]], null, null);
                         }
-                        else if (type == 3)
+                        else if (type == MENU_SYSTEM)
                         {
                             // 右メニュー「設定」
-                            formMan_.Push(new SubForm(3, x_ + 54, y_ + 19 * select_ + 1));
+                            formMan_.Push(new SubForm(TYPE_SYSTEM_MENU, x_ + 54, y_ + 19 * select_ + 1));
                         }
                     }
                     else if (apdat_.IsPushSoftLabel(7))
                     {
-                        return formMan_.Push(new SubForm(17)); // save
+                        return formMan_.Push(new SubForm(TYPE_SAVE)); // save
                     }
                     main.AppData.ERR_FORM_LINE = 5;
                 }
                 // メニュー(陸地右メニュー)
             }
-            else if (type_ == 3)
+            else if (type_ == TYPE_SYSTEM_MENU)
             {
                 // 設定メニュー
                 // ---------------
@@ -253,31 +253,31 @@ namespace form
                 if (menu != null)
                 {
                     int type = menu[0]; int subselect = menu[1];
-                    if (type == 4)
+                    if (type == MENU_SAVE)
                     {
                         // 保存
                         RemoveAllMenuForms();
-                        return formMan_.Push(new SubForm(17));
+                        return formMan_.Push(new SubForm(TYPE_SAVE));
                     }
-                    else if (type == 5)
+                    else if (type == MENU_CONFIG)
                     {
                         // 情報集
                         RemoveAllMenuForms();
-                        return formMan_.Push(new SubForm(14));
+                        return formMan_.Push(new SubForm(TYPE_CONFIG));
                     }
-                    else if (type == 6)
+                    else if (type == MENU_TUTORIAL)
                     {
                         // マニュアル
                         RemoveAllMenuForms();
-                        return formMan_.Push(new SubForm(15));
+                        return formMan_.Push(new SubForm(TYPE_MANUAL));
                     }
-                    else if (type == 7)
+                    else if (type == MENU_RANKING)
                     {
                         // ランキング
                         RemoveAllMenuForms();
                         return formMan_.Push(new system.form.RankingForm());
                     }
-                    else if (type == 8)
+                    else if (type == MENU_EXIT)
                     {
                         // 終了
                         dialog_ = MakeDialog(LT("结束游戏"), LT("是\t否"), 1);
@@ -286,7 +286,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 4)
+            else if (type_ == TYPE_MAP_MENU)
             {
                 // 船→港
                 // ---------------------
@@ -323,7 +323,7 @@ namespace form
                 if (menu != null)
                 {
                     int type = menu[0]; int subselect = menu[1];
-                    if (type == 17)
+                    if (type == MENU_IMPORT)
                     {
                         // 資源
                         int materialMerchantCountry = -1;
@@ -336,11 +336,11 @@ namespace form
                                 materialMerchantCountry = i;
                             }
                         }
-                        SubForm form = new SubForm(19, 0, 10);
+                        SubForm form = new SubForm(TYPE_MATERIAL, 0, 10);
                         form.materialList_ = new int[] { materialMerchantCountry };
                         return formMan_.Push(form);
                     }
-                    else if (type == 12)
+                    else if (type == MENU_BATTLE)
                     {
                         // 战斗舰出航
                         java.util.Vector shipsList = new java.util.Vector();
@@ -379,7 +379,7 @@ namespace form
                         else
                         {
                             // フォームを出す
-                            dialog_ = new SubForm(10, 0, 0);
+                            dialog_ = new SubForm(TYPE_SHIP_SELECT, 0, 0);
                             dialog_.shipList_ = apdat_.IntegerVectorToIntAry(shipsList);
                             formMan_.Push(dialog_);
                         }
@@ -389,7 +389,7 @@ namespace form
                         if (!apdat_.CheckAlreadyEvent(12)) { apdat_.ExecEvent(12, null); }
                         return false;
                     }
-                    else if (type == 11)
+                    else if (type == MENU_TOUR)
                     {
                         // 旅客船出航
                         java.util.Vector shipsList = new java.util.Vector();
@@ -424,12 +424,12 @@ namespace form
                         else
                         {
                             // フォームを出す
-                            dialog_ = new SubForm(10, 0, 0);
+                            dialog_ = new SubForm(TYPE_SHIP_SELECT, 0, 0);
                             dialog_.shipList_ = apdat_.IntegerVectorToIntAry(shipsList);
                             return formMan_.Push(dialog_);
                         }
                     }
-                    else if (type == 16)
+                    else if (type == MENU_TRADE)
                     {
                         // 貿易
                         SubForm form = new SubForm(TYPE_TRADE, 0, 0);
@@ -441,7 +441,7 @@ namespace form
 
                 // --------------------------
             }
-            else if (type_ == 5)
+            else if (type_ == TYPE_SHIP_MENU)
             {
                 // 船メニュー
                 // ---------------
@@ -450,7 +450,7 @@ namespace form
                 if (menu != null)
                 {
                     int type = menu[0]; int subselect = menu[1];
-                    if (type == 13)
+                    if (type == MENU_DESTROY)
                     {
                         // 船放棄
                         if (ship_.reservedDestory_)
@@ -484,7 +484,7 @@ namespace form
                             return formMan_.Push(MakeDialog(LT("放弃了<0>", ship_.name_)));
                         }
                     }
-                    else if (type == 11)
+                    else if (type == MENU_TOUR)
                     {
                         // 観光旅行
                         if (!apdat_.port_.IsExistChip(26))
@@ -531,20 +531,20 @@ namespace form
                 if (menu != null)
                 {
                     int type = menu[0]; int subselect = menu[1];
-                    if (type == 18)
+                    if (type == MENU_CONTINUE)
                     {
                         // 全部戻る
                         result_ = 0;
                         return formMan_.Pop();
                     }
-                    else if (type == 19)
+                    else if (type == MENU_NEWGAME)
                     {
                         // 上書き
                         result_ = 1;
                         dialog_ = MakeDialog(LT("覆盖当前存档"), LT("是\t否"), 1);
                         return formMan_.Push(dialog_);
                     }
-                    else if (type == 20)
+                    else if (type == MENU_DELETE)
                     {
                         // 削除
                         result_ = 2;
@@ -560,7 +560,7 @@ namespace form
                 }
                 // メニュー ---------------
             }
-            else if (type_ == 6)
+            else if (type_ == TYPE_BUILD_SELECT)
             {
                 // 建物設置メニュー
                 // -------------
@@ -691,10 +691,10 @@ namespace form
                     return formMan_.Pop();
                 }
                 // 戻る
-                if (canvas_.CheckKeyPulse(33554432)) { return base.Pop(); }
+                if (canvas_.CheckKeyPulse(Canvas.KEY_BACK)) { return base.Pop(); }
                 // -------------
             }
-            else if (type_ == 0)
+            else if (type_ == TYPE_TALK)
             {
                 // 様々な説明画面
                 // ------------------
@@ -727,7 +727,7 @@ namespace form
                 }
                 // ------------------
             }
-            else if (type_ == 11)
+            else if (type_ == TYPE_BUY_SHIP)
             {
                 // 船を買う画面
                 // ---------------
@@ -791,7 +791,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 7)
+            else if (type_ == TYPE_BUY_MATERIAL)
             {
                 // 輸入実行画面
                 // ---------------
@@ -842,7 +842,7 @@ namespace form
                 main.AppData.ERR_FORM_LINE = 17;
                 // ---------------
             }
-            else if (type_ == 8)
+            else if (type_ == TYPE_SALE_MATERIAL)
             {
                 // 売却実行画面
                 // ---------------
@@ -891,7 +891,7 @@ namespace form
                 main.AppData.ERR_FORM_LINE = 20;
                 // ---------------
             }
-            else if (type_ == 9)
+            else if (type_ == TYPE_EVENT)
             {
                 // イベント閲覧
                 // ---------------
@@ -922,7 +922,7 @@ namespace form
                 main.AppData.ERR_FORM_LINE = 22;
                 // ---------------
             }
-            else if (type_ == 10)
+            else if (type_ == TYPE_SHIP_SELECT)
             {
                 // 持ってる船リスト
                 // ---------------
@@ -967,7 +967,7 @@ namespace form
                 main.AppData.ERR_FORM_LINE = 24;
                 // ---------------
             }
-            else if (type_ == 13)
+            else if (type_ == TYPE_STOCK_LIST)
             {
                 // 在庫リスト
                 // ---------------
@@ -1002,7 +1002,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 12)
+            else if (type_ == TYPE_UPKEEP_LIST)
             {
                 // 維持費リスト
                 // ---------------
@@ -1045,7 +1045,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 14)
+            else if (type_ == TYPE_CONFIG)
             {
                 // システム設定画面
                 // ---------------
@@ -1142,7 +1142,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 15)
+            else if (type_ == TYPE_MANUAL)
             {
                 // マニュアル
                 // ---------------
@@ -1171,7 +1171,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 16)
+            else if (type_ == TYPE_BUILD_INFO)
             {
                 // 施設メニュー
                 // ---------------
@@ -1183,13 +1183,13 @@ namespace form
                     // store shows a copy of the shared stock of five materials.
                     if (model.IsCommodityStore() || model.IsGarbageBox())
                     {
-                        SubForm form = new SubForm(13); // 在庫リスト
+                        SubForm form = new SubForm(TYPE_STOCK_LIST); // 在庫リスト
                         form.stocks_ = build_.GetStocks();
                         return formMan_.Push(form);
                     }
                     else if (model.IsMaterialStore())
                     {
-                        SubForm form = new SubForm(13); // 在庫リスト
+                        SubForm form = new SubForm(TYPE_STOCK_LIST); // 在庫リスト
                         form.stocks_ = new int[5];
                         for (int i = 0; i < 5; i++)
                         {
@@ -1204,7 +1204,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 17)
+            else if (type_ == TYPE_SAVE)
             {
                 // ゲームセーブ
                 // ---------------
@@ -1235,7 +1235,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 18)
+            else if (type_ == TYPE_NEWS)
             {
                 // ゲームロード
                 // ---------------
@@ -1264,7 +1264,7 @@ namespace form
                 }
                 // ---------------
             }
-            else if (type_ == 19)
+            else if (type_ == TYPE_MATERIAL)
             {
                 // 材料売買
                 // ---------------
@@ -1330,7 +1330,7 @@ namespace form
                             return formMan_.Push(MakeDialog(LT("只能进口9999个")));
                         }
                         // フォームを出す
-                        SubForm form = new SubForm(7, 0, 54);
+                        SubForm form = new SubForm(TYPE_BUY_MATERIAL, 0, 54);
                         form.item_ = item;
                         form.country_ = country;
                         return formMan_.Push(form);
@@ -1347,7 +1347,7 @@ namespace form
                         }
 
                         // フォームを出す
-                        SubForm form = new SubForm(8, 0, 54);
+                        SubForm form = new SubForm(TYPE_SALE_MATERIAL, 0, 54);
                         form.item_ = apdat_.items_[materialList_[selectMaterial_]];
                         form.country_ = apdat_.countries_[apdat_.materialCountry_[form.item_.id_]];
                         return formMan_.Push(form);
@@ -1387,7 +1387,7 @@ namespace form
                 // ---------------
 
             }
-            else if (type_ == 20)
+            else if (type_ == TYPE_WAIT)
             {
                 // 一定時間で閉じる画面
                 // ---------------
@@ -1401,7 +1401,7 @@ namespace form
                 // ---------------
 
             }
-            else if (type_ == 21)
+            else if (type_ == TYPE_CLEARPOINT)
             {
                 // エンディング準備画面
                 // ---------------
@@ -1531,7 +1531,7 @@ namespace form
                 }
 
                 // ソート方法を変更
-                else if (canvas_.CheckKeyPulse(2097152))
+                else if (canvas_.CheckKeyPulse(Canvas.KEY_SOFT1))
                 {
                     // There are three sort modes. The soft label shows the mode the next press
                     // will switch to.
@@ -1772,7 +1772,7 @@ namespace form
                         {
                             return formMan_.Push(MakeDialog(LT("可购买的旅客船\n还没有战斗舰")));
                         }
-                        dialog_ = new SubForm(11);
+                        dialog_ = new SubForm(TYPE_BUY_SHIP);
                         dialog_.sellShips_ = apdat_.IntegerVectorToIntAry(sellShips);
                         return formMan_.Push(dialog_);
                     }
@@ -1801,7 +1801,7 @@ namespace form
                     if (select_ == 0)
                     {
                         // 維持費リスト
-                        return formMan_.Push(new SubForm(12));
+                        return formMan_.Push(new SubForm(TYPE_UPKEEP_LIST));
                     }
                 }
                 else if (apdat_.IsPushSoftLabel(3))
@@ -1959,7 +1959,7 @@ namespace form
                     bool autoTour = dialog_.autoTour_;
                     dialog_ = null;
                     // 放棄ダイアログ
-                    if (type == 1)
+                    if (type == TYPE_DIALOG)
                     {
                         // Disposal takes two steps. "Yes" on the question (value1 0) shows a
                         // notice marked with value1 100, and the ship is removed only when that
@@ -2186,19 +2186,19 @@ namespace form
                 if (menu != null)
                 {
                     int type = menu[0]; int subselect = menu[1];
-                    if (type == 15)
+                    if (type == MENU_PORT)
                     {
                         // 港情報
                         RemoveAllMenuForms();
                         return formMan_.Push(new SubForm(TYPE_PORT_INFO));
                     }
-                    else if (type == 1)
+                    else if (type == MENU_SHIP)
                     {
                         // 船舶
                         RemoveAllMenuForms();
                         return formMan_.Push(new SubForm(TYPE_SHIP_SLOT, 0, -7));
                     }
-                    else if (type == 10)
+                    else if (type == MENU_RESEARCH)
                     {
                         // 研究
                         if (apdat_.save_.ints[5] != -1)

@@ -361,19 +361,19 @@ namespace main
 			{
 				int add_x=0;
 				int add_y=0;
-				if(canvas_.CheckKeyState(1<<16))
+				if(canvas_.CheckKeyState(Canvas.KEY_LEFT))
 				{
 					add_x=-5;
 				}
-				if(canvas_.CheckKeyState(1<<18))
+				if(canvas_.CheckKeyState(Canvas.KEY_RIGHT))
 				{
 					add_x=5;
 				}
-				if(canvas_.CheckKeyState(1<<17))
+				if(canvas_.CheckKeyState(Canvas.KEY_UP))
 				{
 					add_y=-5;
 				}
-				if(canvas_.CheckKeyState(1<<19))
+				if(canvas_.CheckKeyState(Canvas.KEY_DOWN))
 				{
 					add_y=5;
 				}
@@ -749,9 +749,8 @@ namespace main
 			{
 			}
 			FormManager fm=FormManager.GetInstance();
-			// The cursor is drawn only while the game form is on top or a type-32 sub form is
-			// open.
-			if(IsTopForm(frmGame_)||fm.GetTopForm() is SubForm && ((SubForm)fm.GetTopForm()).type_==32)
+			// The cursor is drawn only while the game form or the enemy select form is on top.
+			if(IsTopForm(frmGame_)||fm.GetTopForm() is SubForm && ((SubForm)fm.GetTopForm()).type_==SubForm.TYPE_ENEMY_SELECT)
 			{
 				resCom_.seb[14].Draw(g,mapModeCursorX_,mapModeCursorY_,resCom_.img);
 			}
