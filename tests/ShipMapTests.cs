@@ -267,7 +267,7 @@ namespace tests
 				}
 				Assert.True(a.countries_[0].shipSlot_.All(s => s == null));
 				Assert.DoesNotContain(idle, All(a.ships_));
-				Assert.True(All(a.ships_).Contains(busy) && busy.reservedDestory_ && busy.hp_ == 1);
+				Assert.True(All(a.ships_).Contains(busy) && busy.reservedDestroy_ && busy.hp_ == 1);
 			}
 		}
 

@@ -455,7 +455,7 @@ namespace form
 		{
 			string[] fnames = AppData.strDatFileName_;
 			var rs = RecordStore.OpenRecordStore(1);
-			int lastHead = AppData.dateFileHead_[apdat_.sysSave_.ints[2]];
+			int lastHead = AppData.datFileHead_[apdat_.sysSave_.ints[2]];
 			// Records past the head recorded for the last completed file are removed. A partly
 			// downloaded file is therefore dropped and fetched again on the next attempt.
 			int num = rs.GetNumRecords() - lastHead;
@@ -517,27 +517,27 @@ namespace form
 			{
 				inflater = new JarInflater(datRs);
 				loadCnt_++;
-				string[] cs = StringUtil.LoadStringArray(inflater, "commodities.txt");
+				string[] commodityLines = StringUtil.LoadStringArray(inflater, "commodities.txt");
 				// items_ must be filled before item.txt and product.txt, which are matched to
 				// items by type_.
-				apdat_.items_ = new Item[cs.Length];
+				apdat_.items_ = new Item[commodityLines.Length];
 				for (int cnt = 0; cnt < apdat_.items_.Length; cnt++)
 				{
-					apdat_.items_[cnt] = new Item(cnt, cs[cnt]);
+					apdat_.items_[cnt] = new Item(cnt, commodityLines[cnt]);
 				}
 				loadCnt_++;
-				string[] ss = StringUtil.LoadStringArray(inflater, "ships.txt");
-				apdat_.shipModels_ = new Ship[ss.Length];
-				for (int cnt = 0; cnt < ss.Length; cnt++)
+				string[] shipLines = StringUtil.LoadStringArray(inflater, "ships.txt");
+				apdat_.shipModels_ = new Ship[shipLines.Length];
+				for (int cnt = 0; cnt < shipLines.Length; cnt++)
 				{
-					apdat_.shipModels_[cnt] = new Ship(ss[cnt]);
+					apdat_.shipModels_[cnt] = new Ship(shipLines[cnt]);
 				}
 				loadCnt_++;
-				string[] cs2 = StringUtil.LoadStringArray(inflater, "characters.txt");
-				apdat_.characters_ = new Character[cs2.Length];
-				for (int cnt = 0; cnt < cs2.Length; cnt++)
+				string[] characterLines = StringUtil.LoadStringArray(inflater, "characters.txt");
+				apdat_.characters_ = new Character[characterLines.Length];
+				for (int cnt = 0; cnt < characterLines.Length; cnt++)
 				{
-					apdat_.characters_[cnt] = new Character(cs2[cnt]);
+					apdat_.characters_[cnt] = new Character(characterLines[cnt]);
 				}
 				loadCnt_++;
 				InputStream @is = null;
@@ -581,10 +581,10 @@ namespace form
 					apdat_.newsTexts_ = new string[str.Length];
 					for (int cnt = 0; cnt < str.Length; cnt++)
 					{
-						string[] nokori = StringUtil.Split(str[cnt], "\t");
-						apdat_.newsTypes_[cnt] = JInteger.ParseInt(nokori[0]);
-						apdat_.newsTitles_[cnt] = nokori[1];
-						apdat_.newsTexts_[cnt] = nokori[2];
+						string[] fields = StringUtil.Split(str[cnt], "\t");
+						apdat_.newsTypes_[cnt] = JInteger.ParseInt(fields[0]);
+						apdat_.newsTitles_[cnt] = fields[1];
+						apdat_.newsTexts_[cnt] = fields[2];
 					}
 				}
 				finally
@@ -596,11 +596,11 @@ namespace form
 					@is = null;
 				}
 				loadCnt_++;
-				string[] cs3 = StringUtil.LoadStringArray(inflater, "events.txt");
-				apdat_.eventData_ = new EventData[cs3.Length];
-				for (int cnt = 0; cnt < cs3.Length; cnt++)
+				string[] eventLines = StringUtil.LoadStringArray(inflater, "events.txt");
+				apdat_.eventData_ = new EventData[eventLines.Length];
+				for (int cnt = 0; cnt < eventLines.Length; cnt++)
 				{
-					apdat_.eventData_[cnt] = new EventData(cnt, cs3[cnt]);
+					apdat_.eventData_[cnt] = new EventData(cnt, eventLines[cnt]);
 				}
 				loadCnt_++;
 				try
@@ -618,18 +618,18 @@ namespace form
 					@is = null;
 				}
 				loadCnt_++;
-				string[] cs4 = StringUtil.LoadStringArray(inflater, "countries.txt");
-				apdat_.countries_ = new Country[cs4.Length];
-				for (int cnt = 0; cnt < cs4.Length; cnt++)
+				string[] countryLines = StringUtil.LoadStringArray(inflater, "countries.txt");
+				apdat_.countries_ = new Country[countryLines.Length];
+				for (int cnt = 0; cnt < countryLines.Length; cnt++)
 				{
-					apdat_.countries_[cnt] = new Country(cnt, cs4[cnt]);
+					apdat_.countries_[cnt] = new Country(cnt, countryLines[cnt]);
 				}
 				loadCnt_++;
-				string[] cs5 = StringUtil.LoadStringArray(inflater, "chips.txt");
-				apdat_.chipModels_ = new ChipModel[cs5.Length];
-				for (int cnt = 0; cnt < cs5.Length; cnt++)
+				string[] chipLines = StringUtil.LoadStringArray(inflater, "chips.txt");
+				apdat_.chipModels_ = new ChipModel[chipLines.Length];
+				for (int cnt = 0; cnt < chipLines.Length; cnt++)
 				{
-					apdat_.chipModels_[cnt] = new ChipModel(cnt, cs5[cnt]);
+					apdat_.chipModels_[cnt] = new ChipModel(cnt, chipLines[cnt]);
 				}
 				apdat_.sortChipModels_ = new int[apdat_.chipModels_.Length];
 				for (int cnt = 0; cnt < apdat_.sortChipModels_.Length; cnt++)
@@ -651,14 +651,14 @@ namespace form
 					}
 				}
 				loadCnt_++;
-				string[] cs6 = StringUtil.LoadStringArray(inflater, "terminals.txt");
-				apdat_.terminals_ = new TerminalData[cs6.Length];
-				for (int cnt = 0; cnt < cs6.Length; cnt++)
+				string[] terminalLines = StringUtil.LoadStringArray(inflater, "terminals.txt");
+				apdat_.terminals_ = new TerminalData[terminalLines.Length];
+				for (int cnt = 0; cnt < terminalLines.Length; cnt++)
 				{
-					apdat_.terminals_[cnt] = new TerminalData(cnt, cs6[cnt]);
+					apdat_.terminals_[cnt] = new TerminalData(cnt, terminalLines[cnt]);
 				}
-				apdat_.terminalChips_ = new MapChip[cs6.Length][][];
-				apdat_.terminalArrivePoints_ = JTool.MakeArray<int[][]>(new int[] { cs6.Length, 2 });
+				apdat_.terminalChips_ = new MapChip[terminalLines.Length][][];
+				apdat_.terminalArrivePoints_ = JTool.MakeArray<int[][]>(new int[] { terminalLines.Length, 2 });
 				for (int cnt = 0; cnt < apdat_.terminalChips_.Length; cnt++)
 				{
 					// In each terminal file, line 0 holds the arrival point "x,y" and the rest are
@@ -686,17 +686,17 @@ namespace form
 					apdat_.terminalChips_[cnt] = chips;
 				}
 				loadCnt_++;
-				string[] cs7 = StringUtil.LoadStringArray(inflater, "enterprise.txt");
-				apdat_.enterprise_ = new Enterprise[cs7.Length];
-				for (int cnt = 0; cnt < cs7.Length; cnt++)
+				string[] enterpriseLines = StringUtil.LoadStringArray(inflater, "enterprise.txt");
+				apdat_.enterprise_ = new Enterprise[enterpriseLines.Length];
+				for (int cnt = 0; cnt < enterpriseLines.Length; cnt++)
 				{
-					apdat_.enterprise_[cnt] = new Enterprise(cs7[cnt]);
+					apdat_.enterprise_[cnt] = new Enterprise(enterpriseLines[cnt]);
 				}
-				string[] cs8 = StringUtil.LoadStringArray(inflater, "enemies.txt");
-				apdat_.enemies_ = new Enemy[cs8.Length];
-				for (int cnt = 0; cnt < cs8.Length; cnt++)
+				string[] enemyLines = StringUtil.LoadStringArray(inflater, "enemies.txt");
+				apdat_.enemies_ = new Enemy[enemyLines.Length];
+				for (int cnt = 0; cnt < enemyLines.Length; cnt++)
 				{
-					apdat_.enemies_[cnt] = new Enemy(cnt, cs8[cnt]);
+					apdat_.enemies_[cnt] = new Enemy(cnt, enemyLines[cnt]);
 				}
 				loadCnt_++;
 				string[] s = StringUtil.LoadStringArray(inflater, "item.txt");
@@ -731,11 +731,11 @@ namespace form
 				}
 				apdat_.demandList_ = apdat_.IntegerVectorToIntAry(v);
 				loadCnt_++;
-				string[] ts = StringUtil.LoadStringArray(inflater, "tutorial.txt");
-				apdat_.tutorials_ = new Tutorial[ts.Length];
-				for (int cnt = 0; cnt < ts.Length; cnt++)
+				string[] tutorialLines = StringUtil.LoadStringArray(inflater, "tutorial.txt");
+				apdat_.tutorials_ = new Tutorial[tutorialLines.Length];
+				for (int cnt = 0; cnt < tutorialLines.Length; cnt++)
 				{
-					apdat_.tutorials_[cnt] = new Tutorial(cnt, ts[cnt]);
+					apdat_.tutorials_[cnt] = new Tutorial(cnt, tutorialLines[cnt]);
 				}
 				loadCnt_++;
 			}
@@ -868,17 +868,17 @@ namespace form
 			// Sound settings are applied on the UI thread. Sounds 0 to 4 are set to loop with type
 			// 0, except that sound 0 is then set back to loop 0. Sounds 5 to 9 get type 1.
 			IApplication.GetCurrentApp().RunOnUiThread(new System.Threading.ThreadStart(() => {
-				int[] jikanKesu = { 0, 1, 2, 3, 4 };
-				int[] kohoKesu = { 5, 6, 7, 8, 9 };
-				for (int cnt = 0; cnt < jikanKesu.Length; cnt++)
+				int[] bgmSounds = { 0, 1, 2, 3, 4 };
+				int[] seSounds = { 5, 6, 7, 8, 9 };
+				for (int cnt = 0; cnt < bgmSounds.Length; cnt++)
 				{
-					apdat_.resSound_.sound[jikanKesu[cnt]].SetLoop(-1);
-					apdat_.resSound_.sound[jikanKesu[cnt]].SetSoundType(0);
+					apdat_.resSound_.sound[bgmSounds[cnt]].SetLoop(-1);
+					apdat_.resSound_.sound[bgmSounds[cnt]].SetSoundType(0);
 				}
 				apdat_.resSound_.sound[0].SetLoop(0);
-				for (int cnt = 0; cnt < kohoKesu.Length; cnt++)
+				for (int cnt = 0; cnt < seSounds.Length; cnt++)
 				{
-					apdat_.resSound_.sound[kohoKesu[cnt]].SetSoundType(1);
+					apdat_.resSound_.sound[seSounds[cnt]].SetSoundType(1);
 				}
 			}), true);
 			loadCnt_++;

@@ -453,7 +453,7 @@ namespace form
                     if (type == MENU_DESTROY)
                     {
                         // 船放棄
-                        if (ship_.reservedDestory_)
+                        if (ship_.reservedDestroy_)
                         {
                             return formMan_.Push(MakeDialog(LT("已经有预约了")));
                         }
@@ -479,7 +479,7 @@ namespace form
                             {
                                 ship_.hp_ = 1;
                             }
-                            ship_.reservedDestory_ = true;
+                            ship_.reservedDestroy_ = true;
                             formMan_.Pop();
                             return formMan_.Push(MakeDialog(LT("放弃了<0>", ship_.name_)));
                         }
@@ -1148,7 +1148,7 @@ namespace form
                 // ---------------
                 frame_ = (frame_ + 1) % 20;
                 frame2_ = (frame2_ + 1) % int.MaxValue;
-                int prePage_ = page_;
+                int prePage = page_;
                 if (canvas_.CheckKeyPulse(Canvas.KEY_B) || canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     // B or right goes to the next manual page and wraps from the last page back to
@@ -1160,7 +1160,7 @@ namespace form
                     page_ = (page_ - 1 + apdat_.manualTexts_.Length) % apdat_.manualTexts_.Length;
                 }
                 // ページが切り替わったとき
-                if (prePage_ != page_)
+                if (prePage != page_)
                 {
                     textLay_.SetText(apdat_.manualTexts_[page_]);
                     textLay_.Flush();
@@ -1862,7 +1862,7 @@ namespace form
                         {
                             return formMan_.Push(MakeDialog(LT("等级已经满了")));
                         }
-                        int nextFlenshipNeed = apdat_.enterprise_[enterprise + 1].friendship_;
+                        int nextFriendshipNeed = apdat_.enterprise_[enterprise + 1].friendship_;
                         enterpriseList_ = new int[] { enterprise + 1 };
                     }
                     dialog_ = new SubForm(TYPE_ENTERPRISE, 0, y_ + 45);
@@ -1900,8 +1900,8 @@ namespace form
                 if (canvas_.CheckKeyPulse(Canvas.KEY_B))
                 {
                     // 決定処理
-                    int etnerprise = enterpriseList_[select_];
-                    Enterprise data = apdat_.enterprise_[etnerprise];
+                    int enterprise = enterpriseList_[select_];
+                    Enterprise data = apdat_.enterprise_[enterprise];
                     // Friendship pays for the deal. The cost is taken here, and the result cannot
                     // go below zero.
                     if (country_.friendship_ < data.friendship_)
@@ -1910,7 +1910,7 @@ namespace form
                         return formMan_.Push(MakeDialog(LT("友好点数不够")));
                     }
                     country_.friendship_ = main.AppData.ClampMin(country_.friendship_ - data.friendship_, 0);
-                    result_ = etnerprise;
+                    result_ = enterprise;
                     formMan_.Pop();
                     // A list with a single entry came from the upgrade path, so the message says
                     // upgrade, not partnership.
@@ -1992,7 +1992,7 @@ namespace form
                                 {
                                     ship.hp_ = 1;
                                 }
-                                ship.reservedDestory_ = true;
+                                ship.reservedDestroy_ = true;
                             }
                             // 初期化して前画面に戻る
                             page_ = 0;

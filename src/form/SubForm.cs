@@ -720,20 +720,20 @@ public partial class SubForm : MyFormBase
 		return form;
 	}
 	
-	public static SubForm MakeEvent(string var_event, string arg)
+	public static SubForm MakeEvent(string eventText, string arg)
 	{
-		string[] events = StringUtil.Split(var_event, "\t");
+		string[] events = StringUtil.Split(eventText, "\t");
 		string[] args = StringUtil.Split(arg, "\t");
 		// Placeholders are numbered from zero, "<0>", "<1>" and so on, and are replaced in the
 		// order the arguments come. A placeholder with no matching argument stays in the text as
 		// written.
 		for(int i = 0 ; i < args.Length ; i ++)
 		{
-			var_event = StringUtil.Replace(var_event, "<" + i + ">", args[i]);
+			eventText = StringUtil.Replace(eventText, "<" + i + ">", args[i]);
 		}
 		// The text is split again after the placeholders are filled in. The first split only
 		// checks the raw layout, so an argument that contains a tab adds an event entry here.
-		events = StringUtil.Split(var_event, "\t");
+		events = StringUtil.Split(eventText, "\t");
 		SubForm form = new SubForm();
 		form.eventIds_ = new int[events.Length];
 		form.eventTexts_ = new string[events.Length][];
@@ -1392,7 +1392,7 @@ public partial class SubForm : MyFormBase
 
 	private string ShipText(Ship ship)
 	{
-		return ship.name_ + " " + LT(SHIP_KIND_STR[ship.type_]) + " " + LT(SHIP_STATE_STR[ship.state_]) + (ship.reservedDestory_ ? LT(" 预约放弃") : "");
+		return ship.name_ + " " + LT(SHIP_KIND_STR[ship.type_]) + " " + LT(SHIP_STATE_STR[ship.state_]) + (ship.reservedDestroy_ ? LT(" 预约放弃") : "");
 	}
 
 	// The entries of menus_ by MENU_STR, the selected one marked and the disabled ones noted.

@@ -27,7 +27,7 @@ namespace game
 		public int visitLength_;
 		public int autoCountry_;
 		public bool auto_;
-		public bool reservedDestory_;
+		public bool reservedDestroy_;
 		public string name_;
 		public string explain_;
 		public Vector passengers_ = new Vector();

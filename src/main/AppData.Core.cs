@@ -31,9 +31,9 @@ namespace main
 			"", "菜单", "地图", "返回", "决定", "系统", "关闭", "保存", "按需求", "按材料", "按价格",
 			"", "", "", "", "", "", "", "", "", "", "", "", "交易"
 		};
-		// Data file k of the download holds records dateFileHead_[k] up to dateFileHead_[k + 1] - 1 of store 1.
+		// Data file k of the download holds records datFileHead_[k] up to datFileHead_[k + 1] - 1 of store 1.
 		public static string[] strDatFileName_ = { "dat0", "dat1", "dat2" };
-		public static int[] dateFileHead_ = { 0, 10, 20, 30 };
+		public static int[] datFileHead_ = { 0, 10, 20, 30 };
 		public static string[][] RSFILENAMESS = {
 			new string[0],
 			new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "sound" }
@@ -77,13 +77,13 @@ namespace main
 			return value.ToString("#,0");
 		}
 
-		public int[] transormIsometricView_tmp = new int[2];
+		public int[] transformIsometricView_ = new int[2];
 		public Vector ships_ = new Vector();
 		public Vector humans_ = new Vector();
 		public Vector mapModeCountryObjects_ = new Vector();
 		public Vector popupMessages_ = new Vector();
 		public int[] mapModeSelectObject_;
-		public int mapModeCountryObjecttUpdateWait_;
+		public int mapModeCountryObjectsUpdateWait_;
 		public int mapModeCursorX_ = MAPVIEW_WIDTH / 2;
 		public int mapModeCursorY_ = MAPVIEW_Y + 80;
 		public int flagFrame_;
@@ -131,7 +131,7 @@ namespace main
 		public string[] eventMsgs_;
 		private System.Random random_ = new System.Random();
 
-		public int TransormIsometricViewX(int topX, int topY)
+		public int TransformIsometricViewX(int topX, int topY)
 		{
 			return topX - topY;
 		}
@@ -645,7 +645,7 @@ namespace main
 			for (int i = 0; i < ships_.Size(); i++)
 			{
 				Ship s = (Ship)ships_.ElementAt(i);
-				int[] v = { s.modelId_, Array.IndexOf(slot, s), s.state_, s.hp_, s.tour_, s.auto_ ? 1 : 0, s.autoCountry_, s.reservedDestory_ ? 1 : 0, s.homeCountry_, s.tourMode_, s.enemy_ };
+				int[] v = { s.modelId_, Array.IndexOf(slot, s), s.state_, s.hp_, s.tour_, s.auto_ ? 1 : 0, s.autoCountry_, s.reservedDestroy_ ? 1 : 0, s.homeCountry_, s.tourMode_, s.enemy_ };
 				Array.Copy(v, 0, r.ints, i * SHIP_INTS, SHIP_INTS);
 				r.strs[i] = s.name_;
 			}
@@ -664,7 +664,7 @@ namespace main
 				s.tour_ = r.ints[n + 4];
 				s.auto_ = r.ints[n + 5] == 1;
 				s.autoCountry_ = r.ints[n + 6];
-				s.reservedDestory_ = r.ints[n + 7] == 1;
+				s.reservedDestroy_ = r.ints[n + 7] == 1;
 				s.homeCountry_ = r.ints[n + 8];
 				s.tourMode_ = r.ints[n + 9];
 				s.enemy_ = r.ints[n + 10];

@@ -15,7 +15,7 @@ namespace main
 		/// Second half of the isometric transform: the screen Y blends the top-view Y with half the
 		/// top-view X, then halves the sum. For example, top (40,20) gives (20+20)/2 = 20.
 		/// </summary>
-		public int TransormIsometricViewY(int topX, int topY)
+		public int TransformIsometricViewY(int topX, int topY)
 		{
 			return (topY+topX/2)/2;
 		}
@@ -23,11 +23,11 @@ namespace main
 		/// Returns one shared buffer that the next call overwrites, so a caller that needs both
 		/// results at once must copy the first.
 		/// </summary>
-		public int[] TransormIsometricView(int topX, int topY)
+		public int[] TransformIsometricView(int topX, int topY)
 		{
-			transormIsometricView_tmp[0] = TransormIsometricViewX(topX,topY);
-			transormIsometricView_tmp[1] = TransormIsometricViewY(topX,topY);
-			return transormIsometricView_tmp;
+			transformIsometricView_[0] = TransformIsometricViewX(topX,topY);
+			transformIsometricView_[1] = TransformIsometricViewY(topX,topY);
+			return transformIsometricView_;
 		}
 
 		/// <summary>
@@ -171,16 +171,16 @@ namespace main
 					}
 					else
 					{
-						int flag=1;
+						int cargoNum=1;
 						if(level==1)
 						{
-							flag=2;
+							cargoNum=2;
 						}
 						else if(level==2)
 						{
-							flag=3;
+							cargoNum=3;
 						}
-						for(int i=0;i<flag;i++)
+						for(int i=0;i<cargoNum;i++)
 						{
 							_others.AddElement(new JInteger(-(100+0)));
 						}
@@ -227,8 +227,8 @@ namespace main
 				_others.SetElementAt(_others.ElementAt(o),i);
 				_others.SetElementAt(v,o);
 			}
-			int t=1;
-			int t_=2;
+			int friendSpeed=1;
+			int otherSpeed=2;
 			if(_friends.Size()>0)
 			{
 				// Spaces the figures over 280 px in fixed point scaled by 100. For example, 4
@@ -238,7 +238,7 @@ namespace main
 				int pos=0;
 				for(int i=0;i<_friends.Size();i++)
 				{
-					AddCountryObject(((JInteger)_friends.ElementAt(i)).IntValue(),-20+pos/100,46+Random(6),t);
+					AddCountryObject(((JInteger)_friends.ElementAt(i)).IntValue(),-20+pos/100,46+Random(6),friendSpeed);
 					pos-=dist;
 				}
 			}
@@ -250,12 +250,12 @@ namespace main
 				int pos=0;
 				for(int j=0;j<_others.Size();j++)
 				{
-					AddCountryObject(((JInteger)_others.ElementAt(j)).IntValue(),140+pos/100,38+Random(6),t_);
+					AddCountryObject(((JInteger)_others.ElementAt(j)).IntValue(),140+pos/100,38+Random(6),otherSpeed);
 					pos+=dist;
 				}
 			}
 			// The list is rebuilt after 161 frames of FrameMapMode.
-			mapModeCountryObjecttUpdateWait_=20*8+1;
+			mapModeCountryObjectsUpdateWait_=20*8+1;
 		}
 		
 		/// <summary>
@@ -443,8 +443,8 @@ namespace main
 						}
 					}
 				}
-				mapModeCountryObjecttUpdateWait_--;
-				if(mapModeCountryObjecttUpdateWait_<=0)
+				mapModeCountryObjectsUpdateWait_--;
+				if(mapModeCountryObjectsUpdateWait_<=0)
 				{
 					UpdateCountryObjects();
 				}
@@ -452,7 +452,7 @@ namespace main
 		}
 		public void DrawMapMode(Graphics g)
 		{
-			Font font_tmp=g.GetFont((Font)null);
+			Font font=g.GetFont((Font)null);
 			int[] sel=GetSelectMapObject();
 			int[] sprite;
 			int mapViewY=MAPVIEW_Y;
@@ -615,7 +615,7 @@ namespace main
 						DrawTextLayout(g,Language.LT("友好点数",""),135,mapViewY+30*6+6+19,12*5,12*1,Graphics.GetColorOfRGB(128,255,255),12,12*2+8);
 						text=c.friendship_+" P";
 						g.SetColor(Graphics.GetColorOfRGB(255,255,255));
-						g.DrawString(text,230-font_tmp.StringWidth(text),mapViewY+30*6+6+19);
+						g.DrawString(text,230-font.StringWidth(text),mapViewY+30*6+6+19);
 						DrawTextLayout(g,Language.LT("事业",""),135,mapViewY+30*6+6+19+14+5,28,12*1,Graphics.GetColorOfRGB(128,255,255),12,12*2+8);
 						int kind_pos=0;
 						// Slots are drawn from right to left, 24 px apart, ending at x 210. Icon 6
@@ -781,10 +781,10 @@ namespace main
 			{
 				// Each 2083 people above 10000 adds one building. For example, a population of
 				// 14166 gives 2.
-				int limitbit=(country.population_-10000)/2083;
+				int buildings=(country.population_-10000)/2083;
 				int up_x=x;
 				// Buildings take two shapes in turn, 30 px and then 16 px wide.
-				for(int t=0;t<limitbit;t++)
+				for(int t=0;t<buildings;t++)
 				{
 					if(t%2==0)
 					{
@@ -800,9 +800,9 @@ namespace main
 			}
 			else
 			{
-				int limitbit=country.enterpriseLevel_[0]+country.enterpriseLevel_[1]+country.enterpriseLevel_[2];
+				int buildings=country.enterpriseLevel_[0]+country.enterpriseLevel_[1]+country.enterpriseLevel_[2];
 				int up_x=x;
-				for(int t=0;t<limitbit;t++)
+				for(int t=0;t<buildings;t++)
 				{
 					if(t%2==0)
 					{
@@ -895,29 +895,29 @@ namespace main
 		/// </summary>
 		public void DrawPopupMessage(Graphics g,int bottom,int clipX,int clipY,int clipW,int clipH)
 		{
-			int type=60;
+			int life=60;
 			int moveFrame=8;
 			int[] heights=new int[popupMessages_.Size()];
 			int y=bottom;
 			for(int i=0;i<popupMessages_.Size();i++)
 			{
 				Object[] obj=(Object[])popupMessages_.ElementAt(i);
-				int infoType=((int[])obj[1])[0];
+				int counter=((int[])obj[1])[0];
 				int baseHeight=12+4;
 				if(i==0)
 				{
 					baseHeight=12+6;
 				}
 				int height=0;
-				if(infoType<=moveFrame)
+				if(counter<=moveFrame)
 				{
 					// For example, at frame 4 a 16 px message is 16*4/8 = 8 px high. A counter of
 					// 0 or -1 gives no height, so the message is not drawn.
-					height=(baseHeight*infoType)/moveFrame;
+					height=(baseHeight*counter)/moveFrame;
 				}
-				else if(infoType>=(type-moveFrame+1))
+				else if(counter>=(life-moveFrame+1))
 				{
-					height=(baseHeight*(type-infoType+1))/moveFrame;
+					height=(baseHeight*(life-counter+1))/moveFrame;
 				}
 				else
 				{
@@ -934,7 +934,7 @@ namespace main
 			for(int i=popupMessages_.Size()-1;i>=0;i--)
 			{
 				Object[] obj=(Object[])popupMessages_.ElementAt(i);
-				int infoType=((int[])obj[1])[1];
+				int style=((int[])obj[1])[1];
 				TextLayout tl=(TextLayout)obj[0];
 				if(heights[i]<=0)
 				{
@@ -953,7 +953,7 @@ namespace main
 					oy=3;
 				}
 				g.SetClip(rect[0],rect[1],rect[2],rect[3]);
-				resCom_.seb[27].DrawFrame(g,0,y,resCom_.img,infoType);
+				resCom_.seb[27].DrawFrame(g,0,y,resCom_.img,style);
 				tl.Draw(g,rect[0],rect[1]+oy);
 				g.SetClip(clipX,clipY,clipW,clipH);
 				y+=heights[i];
@@ -961,15 +961,15 @@ namespace main
 		}
 		public void UpdatePopupMessage()
 		{
-			int type=60;
+			int life=60;
 			// Removing from the end keeps the remaining indices valid. A message is removed once
 			// its counter goes past 60.
 			for(int i=popupMessages_.Size()-1;i>=0;i--)
 			{
 				Object[] obj=(Object[])popupMessages_.ElementAt(i);
-				int infoType=((int[])obj[1])[0];
-				((int[])obj[1])[0]=infoType=(infoType+1);
-				if(infoType>type)
+				int counter=((int[])obj[1])[0];
+				((int[])obj[1])[0]=counter=(counter+1);
+				if(counter>life)
 				{
 					popupMessages_.RemoveElementAt(i);
 				}
