@@ -904,8 +904,8 @@ namespace form
 					long ld = JLong.ParseLong(ss[cnt]);
 					// The upper 32 bits go to ints 7 and 9 and the lower 32 bits to ints 8 and 10.
 					// Example: 0x0000000500000003 stores 5 and 3.
-					apdat_.sysSave_.ints[7] = apdat_.sysSave_.ints[9] = (int)((ulong)(ld & unchecked((long)0xFFFFFFFF00000000L)) >> 32);
-					apdat_.sysSave_.ints[8] = apdat_.sysSave_.ints[10] = (int)(ld & 0x00000000FFFFFFFFL);
+					apdat_.sysSave_.ints[7] = apdat_.sysSave_.ints[9] = (int)(ld >> 32);
+					apdat_.sysSave_.ints[8] = apdat_.sysSave_.ints[10] = (int)ld;
 					apdat_.sysSave_.strs[0] = LT("[以前的分数]");
 				}
 			}

@@ -186,7 +186,7 @@ namespace form
                     int[] menu = FrameMenu();
                     if (menu != null)
                     {
-                        int type = menu[0]; int subselect = menu[1];
+                        int type = menu[0];
                         if (type == MENU_BUILD)
                         {
                             // 目安箱
@@ -252,7 +252,7 @@ namespace form
                 int[] menu = FrameMenu();
                 if (menu != null)
                 {
-                    int type = menu[0]; int subselect = menu[1];
+                    int type = menu[0];
                     if (type == MENU_SAVE)
                     {
                         // 保存
@@ -322,7 +322,7 @@ namespace form
                 main.AppData.ERR_FORM_LINE = 8;
                 if (menu != null)
                 {
-                    int type = menu[0]; int subselect = menu[1];
+                    int type = menu[0];
                     if (type == MENU_IMPORT)
                     {
                         // 資源
@@ -449,7 +449,7 @@ namespace form
                 int[] menu = FrameMenu();
                 if (menu != null)
                 {
-                    int type = menu[0]; int subselect = menu[1];
+                    int type = menu[0];
                     if (type == MENU_DESTROY)
                     {
                         // 船放棄
@@ -530,7 +530,7 @@ namespace form
                 int[] menu = FrameMenu();
                 if (menu != null)
                 {
-                    int type = menu[0]; int subselect = menu[1];
+                    int type = menu[0];
                     if (type == MENU_CONTINUE)
                     {
                         // 全部戻る
@@ -2185,7 +2185,7 @@ namespace form
                 int[] menu = FrameMenu();
                 if (menu != null)
                 {
-                    int type = menu[0]; int subselect = menu[1];
+                    int type = menu[0];
                     if (type == MENU_PORT)
                     {
                         // 港情報

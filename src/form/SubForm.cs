@@ -588,7 +588,7 @@ public partial class SubForm : MyFormBase
 		select_ = 0;
 		textLay_ = new TextLayout();
 		textLay_SetPos(33, 105);
-		textLay_.SetSize((float)173, (float)38);
+		textLay_.SetSize(173, 38);
 		textLay_.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 		textLay_.SetLineSpace(6);
 		// A one-line message is moved down 9 pixels so it sits in the middle of the box. A "<br>"
@@ -620,8 +620,7 @@ public partial class SubForm : MyFormBase
 
 	public static SubForm MakeDialog(string text)
 	{
-		SubForm f = MakeDialog(text, string.Empty);
-		return f;
+		return MakeDialog(text, string.Empty);
 	}
 
 	/// <summary>
@@ -640,7 +639,7 @@ public partial class SubForm : MyFormBase
 	/// </summary>
 	public static SubForm MakeNoMymenu(string text)
 	{
-		SubForm dialog = MakeDialog(text, (LT("是\t否")));
+		SubForm dialog = MakeDialog(text, LT("是\t否"));
 		dialog.type_ = TYPE_NO_MYMENU;
 		return dialog;
 	}
@@ -674,7 +673,7 @@ public partial class SubForm : MyFormBase
 		form.textIdx_ = 0;
 		form.textLay_ = new TextLayout();
 		form.textLay_SetPos(31, 90);
-		form.textLay_.SetSize((float)182, (float)60);
+		form.textLay_.SetSize(182, 60);
 		form.textLay_.SetSpeed(3000);
 		form.textLay_.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 		form.textLay_.SetLineSpace(4);
@@ -707,7 +706,7 @@ public partial class SubForm : MyFormBase
 		form.textAry_ = StringUtil.Split(text, "\t");
 		form.textIdx_ = 0;
 		form.textLay_ = new TextLayout();
-		form.textLay_.SetSize((float)221, (float)86);
+		form.textLay_.SetSize(221, 86);
 		form.textLay_.SetSpeed(3000);
 		form.textLay_.SetColor(Graphics.GetColorOfRGB(37, 35, 54));
 		form.textLay_.SetLineSpace(4);
@@ -778,7 +777,7 @@ public partial class SubForm : MyFormBase
 			lineSpace = 7;
 		}
 		form.textLay_SetPos(47, 85);
-		form.textLay_.SetSize((float)paperWidth, (float)paperHeight);
+		form.textLay_.SetSize(paperWidth, paperHeight);
 		form.textLay_.SetColor(Graphics.GetColorOfRGB(0, 0, 60));
 		form.textLay_.SetLineSpace(6);
 		form.textLay_.SetText(text);
@@ -980,7 +979,7 @@ public partial class SubForm : MyFormBase
 	{
 		textLay_ = new TextLayout();
 		textLay_SetPos(x, y);
-		textLay_.SetSize((float)width, (float)height);
+		textLay_.SetSize(width, height);
 		textLay_.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 		textLay_.SetLineSpace(4);
 		textLay_.SetText(text);

@@ -452,7 +452,7 @@ namespace main
 		}
 		public void DrawMapMode(Graphics g)
 		{
-			Font font=g.GetFont((Font)null);
+			Font font=g.GetFont(null);
 			int[] sel=GetSelectMapObject();
 			int[] sprite;
 			int mapViewY=MAPVIEW_Y;
@@ -539,7 +539,7 @@ namespace main
 				}
 				if(ship_.IsPassengerShip())
 				{
-					if(!(ship_.passengers_==(Vector)null) && ship_.passengers_.Size()>0 || ship_.homeCountry_!=0)
+					if(ship_.passengers_!=null && ship_.passengers_.Size()>0 || ship_.homeCountry_!=0)
 					{
 						p[2]+=2;
 					}
