@@ -892,7 +892,7 @@ public partial class SubForm : MyFormBase
 				break;
 			}
 			case TYPE_STOCK_LIST:
-				// Type 16 hands the stock over in stocks_ (one entry per item); the list holds the items in stock.
+				// The building info form hands the stock over in stocks_ (one entry per item); the list holds the items in stock.
 				stocks_ = stocks_ ?? new int[0];
 				stockList_ = Enumerable.Range(0, stocks_.Length).Where(i => stocks_[i] > 0).ToArray();
 				stockNum_ = stockList_.Select(i => stocks_[i]).ToArray();
